@@ -1,0 +1,174 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ShogiGUI
+{
+    partial class CheckMateSetupForm
+    {
+        /// <summary>
+        /// Required designer variable.
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+        void InitializeComponent()
+        {
+            ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(CheckMateSetupForm));
+            this.groupBox1 = new System.Windows.Forms.GroupBox();
+            this.engineSetButton = new System.Windows.Forms.Button();
+            this.engineCombo = new System.Windows.Forms.ComboBox();
+            this.okButton = new System.Windows.Forms.Button();
+            this.cancelButton = new System.Windows.Forms.Button();
+            this.groupBox2 = new System.Windows.Forms.GroupBox();
+            this.commentCheckBox = new System.Windows.Forms.CheckBox();
+            this.limiteRadioButton = new System.Windows.Forms.RadioButton();
+            this.infiniteRadioButton = new System.Windows.Forms.RadioButton();
+            this.label1 = new System.Windows.Forms.Label();
+            this.timeEdit = new System.Windows.Forms.NumericUpDown();
+            this.groupBox1.SuspendLayout();
+            this.groupBox2.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.timeEdit)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // groupBox1
+            // 
+            this.groupBox1.Controls.Add(this.engineSetButton);
+            this.groupBox1.Controls.Add(this.engineCombo);
+            resources.ApplyResources(this.groupBox1, "groupBox1");
+            this.groupBox1.Name = "groupBox1";
+            this.groupBox1.TabStop = false;
+            // 
+            // engineSetButton
+            // 
+            resources.ApplyResources(this.engineSetButton, "engineSetButton");
+            this.engineSetButton.Name = "engineSetButton";
+            this.engineSetButton.UseVisualStyleBackColor = true;
+            this.engineSetButton.Click += new System.EventHandler(this.EngineSetButton_Click);
+            // 
+            // engineCombo
+            // 
+            this.engineCombo.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            this.engineCombo.FormattingEnabled = true;
+            resources.ApplyResources(this.engineCombo, "engineCombo");
+            this.engineCombo.Name = "engineCombo";
+            // 
+            // okButton
+            // 
+            this.okButton.DialogResult = System.Windows.Forms.DialogResult.OK;
+            resources.ApplyResources(this.okButton, "okButton");
+            this.okButton.Name = "okButton";
+            this.okButton.UseVisualStyleBackColor = true;
+            this.okButton.Click += new System.EventHandler(this.OkButton_Click);
+            // 
+            // cancelButton
+            // 
+            this.cancelButton.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            resources.ApplyResources(this.cancelButton, "cancelButton");
+            this.cancelButton.Name = "cancelButton";
+            this.cancelButton.UseVisualStyleBackColor = true;
+            // 
+            // groupBox2
+            // 
+            this.groupBox2.Controls.Add(this.commentCheckBox);
+            this.groupBox2.Controls.Add(this.limiteRadioButton);
+            this.groupBox2.Controls.Add(this.infiniteRadioButton);
+            this.groupBox2.Controls.Add(this.label1);
+            this.groupBox2.Controls.Add(this.timeEdit);
+            resources.ApplyResources(this.groupBox2, "groupBox2");
+            this.groupBox2.Name = "groupBox2";
+            this.groupBox2.TabStop = false;
+            // 
+            // commentCheckBox
+            // 
+            resources.ApplyResources(this.commentCheckBox, "commentCheckBox");
+            this.commentCheckBox.Name = "commentCheckBox";
+            this.commentCheckBox.UseVisualStyleBackColor = true;
+            // 
+            // limiteRadioButton
+            // 
+            resources.ApplyResources(this.limiteRadioButton, "limiteRadioButton");
+            this.limiteRadioButton.Name = "limiteRadioButton";
+            this.limiteRadioButton.TabStop = true;
+            this.limiteRadioButton.UseVisualStyleBackColor = true;
+            this.limiteRadioButton.Click += new System.EventHandler(this.InfiniteRadioButton_Click);
+            // 
+            // infiniteRadioButton
+            // 
+            resources.ApplyResources(this.infiniteRadioButton, "infiniteRadioButton");
+            this.infiniteRadioButton.Name = "infiniteRadioButton";
+            this.infiniteRadioButton.TabStop = true;
+            this.infiniteRadioButton.UseVisualStyleBackColor = true;
+            this.infiniteRadioButton.Click += new System.EventHandler(this.InfiniteRadioButton_Click);
+            // 
+            // label1
+            // 
+            resources.ApplyResources(this.label1, "label1");
+            this.label1.Name = "label1";
+            // 
+            // timeEdit
+            // 
+            resources.ApplyResources(this.timeEdit, "timeEdit");
+            this.timeEdit.Maximum = new decimal(new int[] {
+            99999,
+            0,
+            0,
+            0});
+            this.timeEdit.Minimum = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            this.timeEdit.Name = "timeEdit";
+            this.timeEdit.Value = new decimal(new int[] {
+            1,
+            0,
+            0,
+            0});
+            // 
+            // CheckMateSetupForm
+            // 
+            resources.ApplyResources(this, "$this");
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.CancelButton = this.cancelButton;
+            this.Controls.Add(this.groupBox2);
+            this.Controls.Add(this.cancelButton);
+            this.Controls.Add(this.okButton);
+            this.Controls.Add(this.groupBox1);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "CheckMateSetupForm";
+            this.ShowIcon = false;
+            this.Load += new System.EventHandler(this.CheckMateSetupForm_Load);
+            this.groupBox1.ResumeLayout(false);
+            this.groupBox2.ResumeLayout(false);
+            this.groupBox2.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.timeEdit)).EndInit();
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+
+        private GroupBox groupBox1;
+        private ComboBox engineCombo;
+        private Button engineSetButton;
+        private Button okButton;
+        private Button cancelButton;
+        private GroupBox groupBox2;
+        private Label label1;
+        private NumericUpDown timeEdit;
+        private RadioButton infiniteRadioButton;
+        private RadioButton limiteRadioButton;
+        private CheckBox commentCheckBox;
+    }
+}

@@ -1,0 +1,3 @@
+namespace ShogiGUI {
+    public delegate void LoadFileEventHandler(object sender, LoadFileEventArgs e);
+}
