@@ -333,18 +333,18 @@ namespace ShogiGUI
                         this.bookGamesColumnHeader.Text = this.bookGamesColumnHeader.Text + "↓";
                         break;
                     case ShogiGUI.BookSort.RateAscending:
-                        moves = this.bookState.Moves.OrderBy(a => a.NextState.Games == 0 ? 0 : (a.Turn == Turn.Black ? a.NextState.WonBlack * 100 / a.NextState.Games : a.NextState.WonWhite * 100 / a.NextState.Games));
+                        moves = this.bookState.Moves.OrderBy(a => a.NextState.Games == 0 ? 0 : (a.Turn == PlayerColor.Black ? a.NextState.WonBlack * 100 / a.NextState.Games : a.NextState.WonWhite * 100 / a.NextState.Games));
                         this.bookResultColumnHeader.Text = this.bookResultColumnHeader.Text + "↑";
                         break;
                     case ShogiGUI.BookSort.RateDescending:
-                        moves = this.bookState.Moves.OrderByDescending(a => a.NextState.Games == 0 ? 0 : (a.Turn == Turn.Black ? a.NextState.WonBlack * 100 / a.NextState.Games : a.NextState.WonWhite * 100 / a.NextState.Games));
+                        moves = this.bookState.Moves.OrderByDescending(a => a.NextState.Games == 0 ? 0 : (a.Turn == PlayerColor.Black ? a.NextState.WonBlack * 100 / a.NextState.Games : a.NextState.WonWhite * 100 / a.NextState.Games));
                         this.bookResultColumnHeader.Text = this.bookResultColumnHeader.Text + "↓";
                         break;
                 }
 
                 foreach (SBookMove move in moves)
                 {
-                    var lvi = new System.Windows.Forms.ListViewItem((move.Turn == Turn.Black ? "▲" : "△") + MoveStringExtention.ToString(move.GetMoveData(), MoveStyle, Position, this.rankStyle));
+                    var lvi = new System.Windows.Forms.ListViewItem((move.Turn == PlayerColor.Black ? "▲" : "△") + MoveStringExtention.ToString(move.GetMoveData(), MoveStyle, Position, this.rankStyle));
                     if (this.highlight)
                     {
                         if (!(activeState && BookInfo.IsActiveState(this.bookInfo, move.NextState, this.bookState.Turn) && BookInfo.IsActiveMove(this.bookInfo, move, weightSum)))
@@ -376,7 +376,7 @@ namespace ShogiGUI
                         if (nextState.Games != 0)
                         {
                             decimal rate;
-                            if (move.Turn == Turn.Black)
+                            if (move.Turn == PlayerColor.Black)
                                 rate = (((decimal)nextState.WonBlack) * 100) / nextState.Games;
                             else
                                 rate = (((decimal)nextState.WonWhite) * 100) / nextState.Games;

@@ -1,3 +1,5 @@
+using ShogiLib;
+
 namespace ShogiGUI
 {
     public class BookDiagramSelectItem

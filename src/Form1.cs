@@ -752,7 +752,7 @@ namespace ShogiGUI
 
 			update_remain_time();
 
-			if (game.Turn == Player.BLACK) {
+			if (game.Turn == PlayerColor.Black) {
 				sec = game.BlackRemainTime.Time + game.BlackRemainTime.Byoyomi;
 				if (game.BlackRemainTime.HaveTime == 0 && game.BlackRemainTime.HaveByoyomi == 0) timeUp = true;
 			}

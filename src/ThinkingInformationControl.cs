@@ -197,7 +197,7 @@ namespace ShogiGUI
                 string label = string.Empty;
 
                 //手番の表、▲△
-                if (info.Ponder.Turn == ShogiLib.Turn.Black)
+                if (info.Ponder.Turn == ShogiLib.PlayerColor.Black)
                 {
                     label = "▲";
                 }
@@ -226,7 +226,7 @@ namespace ShogiGUI
                 string label = string.Empty;
 
                 //手番の表、▲△
-                if (info.Search.Turn == ShogiLib.Turn.Black)
+                if (info.Search.Turn == ShogiLib.PlayerColor.Black)
                 {
                     label = "▲";
                 }
