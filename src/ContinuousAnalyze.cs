@@ -30,7 +30,7 @@ namespace ShogiGUI
 
             try
             {
-                var kifuFiles = new ShogiLib.KifuFiles();
+                var kifuFiles = new KifuFiles();
                 foreach (string filename in kifuFiles.Files(folderName, subFolder))
                 {
                     try

@@ -46,7 +46,7 @@ namespace ShogiLib
                 if (no.IsOutputInitialPosition)
                 {
                     // SFENによる盤面設定出力
-                    string sfen = new Kifu().ToBodString(no);
+                    string sfen = new Kifu(false).ToBodString(no);
 
                     wr.Write(sfen);
                 }
