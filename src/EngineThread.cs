@@ -188,6 +188,7 @@ namespace ShogiGUI
 
                             case EngineCommand.Quit:
                                 engine.Disconnect();
+                                OnEvent(new EngineThreadEventArgs(EngineCommand.Quit, USIEngineError.NO_ERROR));
                                 break;
 
                             case EngineCommand.ThreadEnd:
