@@ -20,7 +20,7 @@ namespace ShogiGUI
             switch (lang)
             {
                 case Language.None:
-                    Thread.CurrentThread.CurrentUICulture = CultureInfo.DefaultThreadCurrentUICulture;
+                    Thread.CurrentThread.CurrentUICulture = info;
                     break;
 
                 case Language.Japanese:
@@ -40,7 +40,7 @@ namespace ShogiGUI
                     break;
 
                 default:
-                    Thread.CurrentThread.CurrentUICulture = CultureInfo.DefaultThreadCurrentUICulture;
+                    Thread.CurrentThread.CurrentUICulture = info;
                     break;
             }
 

@@ -1,0 +1,6 @@
+/*
+ * Form1.4.cs has `using ShogiGUI.RecentFile;` but uses no type from it: the namespace only has to exist.
+ */
+namespace ShogiGUI.RecentFile
+{
+}
