@@ -691,6 +691,7 @@ namespace ShogiGUI
 			if (Settings.AnalyzerSettings.CommentInsert || continuousAnalyzeFlag)
 			{
 				kifuEngineNo = SNotationUtility.AddEngine(notation, thinkInfoAnalyzer.EngineName);
+				analyzeInfoList.NotationFlag = true;
 			}
 			else
 			{
@@ -803,7 +804,7 @@ namespace ShogiGUI
 			{
 				thinkInfoBlack.Init();
 			}
-			if (this.players[0] == this.playerDefaultBlack)
+			if (this.players[1] == this.playerDefaultWhite)
 			{
 				thinkInfoWhite.Init();
 			}
@@ -1174,7 +1175,7 @@ namespace ShogiGUI
 			{
 				if (!valid)
 				{
-					this.GameOver(new MoveData(MoveType.LoseFoul));
+					this.GameOver(new MoveData(MoveType.WinFoul));
 					endOnrepetition = true;
 				}
 				else

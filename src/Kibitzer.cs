@@ -57,7 +57,7 @@ namespace ShogiGUI
         private bool startFlag;
 
         /// <summary>
-        /// When set, a mate result on a position that is not in check starts a threatmate search
+        /// When set, a no-mate result on a position that is not in check starts a threatmate search
         /// instead of being recorded; see analyzer_CheckMateReceived.
         /// </summary>
         private bool threatmate;
@@ -390,7 +390,7 @@ namespace ShogiGUI
             if (e.Command == EngineCommand.Connect && state == KibitzerState.Connecting)
             {
                 // 通信の最初。connect，isready直後。
-                if (e.Error == EngineError.NoError)
+                if (e.Error == USIEngineError.NO_ERROR)
                 {
                     state = KibitzerState.Connected;
                     analyzer.GameStart();
@@ -442,11 +442,11 @@ namespace ShogiGUI
         // USIエンジンの詰み情報が送られたとき
         private void analyzer_CheckMateReceived(object sender, USIEngineCheckMateRecievedEventArgs e)
         {
-            // With threatmate on, a mate result other than NoMate on a position where the side to
+            // With threatmate on, a NoMate result on a position where the side to
             // move is not in check starts a ThreatMate search for tmateTime and is not itself
             // added. The answer from that search comes back through
             // usi_analyzer_ThreatMateReceived.
-            if (threatmate && e.CheckMate.Result != CheckMateResult.NoMate &&
+            if (threatmate && e.CheckMate.Result == USICheckMateResult.NOMATE &&
                 !MoveCheck.IsCheck(notation.Position))
             {
                 analyzer.ThreatMate(notation.Position, tmateTime);

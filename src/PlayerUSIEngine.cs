@@ -717,7 +717,7 @@ namespace ShogiGUI
             // A BookMove command that completes with no error is reported as this player's move,
             // using the move stored by TakeTurn. Every engine thread event, including that one, is
             // then also forwarded to EngineEvent.
-            if (e.Command == EngineCommand.BookMove && e.Error == EngineThreadError.NoError) {
+            if (e.Command == EngineCommand.BookMove && e.Error == USIEngineError.NO_ERROR) {
                 OnMakeMove(new PlayerMakeMoveEventArgs(bookMoveData, null));
             }
             OnEngineEvent(e);
