@@ -1086,7 +1086,7 @@ namespace ShogiGUI
             int masu_org_x = banRect.X + banMarginX;
             int masu_org_y = banRect.Y + banMarginY;
 
-            MoveData lastmove = position.MoveLast;
+            MoveData lastmove = position?.MoveLast ?? new MoveData();
             if (lastmove.MoveType.IsMoveWithoutPass())
             {
                 DrawBoardHilight(g, lastmove.ToSquare, HilightToSquare);
