@@ -82,6 +82,7 @@ namespace ShogiGUI
 								var k = new Kifu(false);
 								k.Save(game.Notation, filename, e);
 								kifFilenameMng.FileName = filename;
+								kifFilenameMng.Encoding = e;
 						}
 						catch (Exception ex)
 						{

@@ -756,6 +756,7 @@ namespace ShogiGUI
                     game.Book = SBook.Load(tag.Path);
                     bookLabel.Text = tag.Name;
                     game.BookInfo = tag;
+                    bookFileName = tag.Path;
                 }
             }
             catch (Exception ex)

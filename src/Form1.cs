@@ -153,6 +153,7 @@ namespace ShogiGUI
 			}
 			finally {
 				game.BookInfo = info;
+				bookFileName = info != null ? info.Path : string.Empty;
 				updateBook();
 			}
 		}

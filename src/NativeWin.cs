@@ -1,0 +1,45 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace ShogiGUI
+{
+    /// <summary>
+    /// Windows のメッセージとウィンドウ操作
+    /// </summary>
+    public static class NativeWin
+    {
+        public const int WM_COPYDATA = 0x004A;
+        private const int SW_RESTORE = 9;
+
+        [DllImport("user32.dll")]
+        private static extern bool ShowWindow(IntPtr hWnd, int nCmdShow);
+
+        /// <summary>
+        /// 最小化したウィンドウを元に戻す (Windows 以外では WindowState で戻す)
+        /// </summary>
+        public static void RestoreMinimizedWindow(IntPtr hWnd)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                ShowWindow(hWnd, SW_RESTORE);
+            }
+            else if (Control.FromHandle(hWnd) is Form form)
+            {
+                form.WindowState = FormWindowState.Normal;
+            }
+        }
+    }
+
+    /// <summary>
+    /// WM_COPYDATA で送られるデータ ("手数;ファイル名か URL")
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct COPYDATASTRUCT
+    {
+        public IntPtr dwData;
+        public int cbData;
+        [MarshalAs(UnmanagedType.LPWStr)]
+        public string lpData;
+    }
+}
