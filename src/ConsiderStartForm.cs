@@ -270,7 +270,7 @@ namespace ShogiGUI
 		private void addButton_Click(object sender, EventArgs e)
 		{
 			// Shows the engine management dialog modally and disposes it when it closes.
-			using (Form dlg = new ConsiderEngineMngForm()) {
+			using (Form dlg = new EngineListForm()) {
 				dlg.ShowDialog(this);
 			}
 		}
