@@ -4,10 +4,12 @@ using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using ShogiAnalyzer;
 using ShogiLib;
 using Xunit;
+using Timer = System.Windows.Forms.Timer;
 
 namespace ShogiGUI.Tests
 {
@@ -158,6 +160,8 @@ namespace ShogiGUI.Tests
         public void EngineSetup_RunningEngineGetsOnlyChangedOptionsAndKeepsThem()
         {
             Settings.EngineList.Add(new EngineInfo { Name = "UsiEngine (stand-in)", Path = EnginePath });
+            // the engine thread posts its events to the context it was made in: keep them off the test's context
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             var player = new PlayerUSIEngine(PlayerColor.Black, Settings.EngineList[0]);
             try
             {
