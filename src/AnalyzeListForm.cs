@@ -93,7 +93,7 @@ namespace ShogiGUI
                     update_info_all();
                     if (listView1.Items.Count != 0)
                     {
-                        listView1.EnsureVisible(listView1.Items.Count - 1);
+                        EnsureVisible(listView1.Items.Count - 1);
                     }
                 }
                 else
@@ -101,7 +101,7 @@ namespace ShogiGUI
                     int index = update_info_change();
                     if (index < listView1.Items.Count)
                     {
-                        listView1.EnsureVisible(index);
+                        EnsureVisible(index);
                     }
                 }
             }
@@ -110,6 +110,20 @@ namespace ShogiGUI
             update_total(whiteMatchesLabel, game.AnalyzeInfoList.WhiteMoveInfo);
             update_bad_rate(blackBadRate, game.AnalyzeInfoList.BlackMoveInfo);
             update_bad_rate(whiteBadRate, game.AnalyzeInfoList.WhiteMoveInfo);
+        }
+
+        /// <summary>
+        /// 行を見えるようにする (Mono の ListView は高さが行に足りないと例外を出すので、そのときは何もしない)
+        /// </summary>
+        private void EnsureVisible(int index)
+        {
+            try
+            {
+                listView1.EnsureVisible(index);
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+            }
         }
 
         public void UpdateNotation(NotationEventId op)
@@ -144,9 +158,9 @@ namespace ShogiGUI
                         listView1.BeginUpdate();
                         if (listView1.TopItem != null && listView1.TopItem.Index > index)
                         {
-                            listView1.EnsureVisible(listView1.Items.Count - 1);
+                            EnsureVisible(listView1.Items.Count - 1);
                         }
-                        listView1.EnsureVisible(index);
+                        EnsureVisible(index);
                         listView1.EndUpdate();
                         selfchange = false;
                         return;

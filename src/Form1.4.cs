@@ -358,7 +358,11 @@ namespace ShogiGUI {
                 if (Settings.AppSettings.Language != Language.Japanese && Settings.AppSettings.Language != Language.NotSet) {
                     uri += "&locale=en";
                 }
-                Process.Start(uri);
+                try {
+                    Process.Start(uri);
+                } catch (Exception ex) {
+                    MyMessageBox.Show(this, ex.Message, Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                }
             }
         }
 

@@ -19,7 +19,7 @@ namespace ShogiGUI
         /// <param name="subFolder">サブフォルダ</param>
         public IEnumerable<string> Files(string folderName, bool subFolder)
         {
-            string[] masks = {"*.kif", "*.ki2", "*.csa" };
+            string[] masks = {"*.kif*", "*.ki2*", "*.csa" };
             // Results come lazily and grouped by mask, so all kif files come before any ki2 or csa
             // file; a missing folder throws only when enumeration reaches it.
             foreach (var mask in masks)

@@ -438,7 +438,7 @@ namespace ShogiGUI
             if (this.Game.Book != null) {
                 var info_control = (ThinkingInformationControl)sender;
                 foreach (int row in info_control.ListView.SelectedIndices) {
-                    if ((row < info_control.ThinkInfo.Items.Count) && (info_control.ThinkInfo.Position != null)) {
+                    if ((row < info_control.ThinkInfo.Items.Count) && (info_control.ThinkInfo.Position != null) && (info_control.ThinkInfo.Items[row].MoveDataList != null)) {
                         var item = info_control.ThinkInfo.Items[row];
                         SBookState state = this.Game.Book.GetBookState(info_control.ThinkInfo.Position); 
                         if (state != null) {

@@ -60,6 +60,11 @@ namespace ShogiLib
         public static string ToString(MoveData moveData, MoveStyle style, SPosition position, RankStyle rankStyle)
         {
             MoveData m = new MoveData(moveData);
+            if (position == null)
+            {
+                // 読み筋より前の info currmove では局面がまだないので、補わずに表記する
+                return Text(m, style, rankStyle, default(MoveAction));
+            }
             if (m.MoveType.IsMoveWithoutPass())
             {
                 m.MoveType &= ~(MoveType.Same | MoveType.Capture | MoveType.Unpromotion);
