@@ -13,7 +13,8 @@ namespace ShogiLib
         /// </summary>
         public static Encoding GetEncording(string filename)
         {
-            return GetEncording(File.ReadAllBytes(filename));
+            // 読めないファイルは既定(932)とし、読み込みの側でエラーにする
+            return File.Exists(filename) ? GetEncording(File.ReadAllBytes(filename)) : Encoding.GetEncoding(932);
         }
 
         /// <summary>
