@@ -472,7 +472,7 @@ namespace ShogiGUI
 								shogiBan1.DrawToBitmap(bmp, new Rectangle(0, 0, shogiBan1.Width, shogiBan1.Height));
 								try
 								{
-										Clipboard.SetImage(bmp);
+										Clipboard.SetImage(new Bitmap(bmp));
 								}
 								catch { }
 						}
@@ -485,7 +485,7 @@ namespace ShogiGUI
 								evalGraph1.DrawToBitmap(bmp, new Rectangle(0, 0, evalGraph1.Width, evalGraph1.Height));
 								try
 								{
-										Clipboard.SetImage(bmp);
+										Clipboard.SetImage(new Bitmap(bmp));
 								}
 								catch { }
 						}
@@ -517,7 +517,7 @@ namespace ShogiGUI
 						string wrk = Sfen.FSenReaderWEB(game.Notation, Settings.AppSettings.WebTitle, Settings.AppSettings.WebName);
 						try
 						{
-								System.Diagnostics.Process.Start(wrk);
+								NativeWin.Open(wrk);
 						}
 						catch (Exception ex)
 						{
@@ -567,7 +567,7 @@ namespace ShogiGUI
 						s += Sfen.PositionToString(game.Notation.Position, 0).Replace(" ", "%20");
 						try
 						{
-								System.Diagnostics.Process.Start(s);
+								NativeWin.Open(s);
 						}
 						catch (Exception ex)
 						{

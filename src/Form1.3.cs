@@ -297,7 +297,7 @@ namespace ShogiGUI
             }
             try
             {
-                System.Diagnostics.Process.Start(folder);
+                NativeWin.Open(folder);
             }
             catch (Exception ex)
             {
@@ -322,7 +322,7 @@ namespace ShogiGUI
         {
             try
             {
-                System.Diagnostics.Process.Start("http://shogigui.example/");
+                NativeWin.Open("http://shogigui.example/");
             }
             catch (Exception ex)
             {
@@ -334,7 +334,7 @@ namespace ShogiGUI
         {
             try
             {
-                System.Diagnostics.Process.Start("http://shogigui.example/manual");
+                NativeWin.Open("http://shogigui.example/manual");
             }
             catch (Exception ex)
             {

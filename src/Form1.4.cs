@@ -359,7 +359,7 @@ namespace ShogiGUI {
                     uri += "&locale=en";
                 }
                 try {
-                    Process.Start(uri);
+                    NativeWin.Open(uri);
                 } catch (Exception ex) {
                     MyMessageBox.Show(this, ex.Message, Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }

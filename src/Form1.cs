@@ -807,6 +807,7 @@ namespace ShogiGUI
 			}
 
 			kifFilenameMng.FileName = string.Empty;
+			filename = Path.GetFullPath(filename);
 
 			Encoding encode = enc;
 			string extension = Path.GetExtension(filename).ToLower();

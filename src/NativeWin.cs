@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -27,6 +28,21 @@ namespace ShogiGUI
             else if (Control.FromHandle(hWnd) is Form form)
             {
                 form.WindowState = FormWindowState.Normal;
+            }
+        }
+
+        /// <summary>
+        /// ファイル・フォルダ・URL を既定のアプリで開く (Windows 以外では xdg-open。Mono 6.8 の Process.Start(URL) は xdg-open があっても開けない)
+        /// </summary>
+        public static void Open(string target)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+            {
+                Process.Start(target);
+            }
+            else
+            {
+                Process.Start("xdg-open", "\"" + target + "\"");
             }
         }
     }

@@ -572,7 +572,7 @@ namespace ShogiGUI {
             }
 
             try {
-                Process.Start(folder);
+                NativeWin.Open(folder);
             } catch (Exception ex) {
                 MyMessageBox.Show(this, ex.Message, Properties.Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -601,7 +601,7 @@ namespace ShogiGUI {
             }
 
             try {
-                Process.Start(folder);
+                NativeWin.Open(folder);
             } catch (Exception ex) {
                 MyMessageBox.Show(this, ex.Message, Properties.Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
