@@ -5,7 +5,7 @@ using Xunit;
 namespace ShogiGUI.Tests
 {
     /// <summary>
-    /// 表示言語 (Culture.Change) とリソース: 英語はサテライト (*.en.resx)、日本語は中立リソース
+    /// 表示言語 (Culture.Change) とリソース: 英語・ドイツ語・スペイン語はサテライト (*.en.resx 等)、日本語は中立リソース
     /// </summary>
     public class LanguageTests
     {
@@ -32,6 +32,25 @@ namespace ShogiGUI.Tests
                 // the English file holds texts only: the layout comes from the neutral file
                 Assert.Equal(new Rectangle(182, 190, 80, 26), ja.Ok);
                 Assert.Equal(ja.Ok, en.Ok);
+            }
+            finally
+            {
+                Culture.Change(Language.None);
+            }
+        }
+
+        [Theory]
+        [InlineData(Language.German, "Schwarz", "&Datei")]
+        [InlineData(Language.Spanish, "Negras", "&Archivo")]
+        public void GermanAndSpanishTextsComeFromTheirSatellites(Language language, string black, string file)
+        {
+            try
+            {
+                Culture.Change(language);
+                using (var form = new Form1())
+                {
+                    Assert.Equal((black, file), (Properties.Resources.Black_Text, ((ToolStripMenuItem)typeof(Form1).GetField("fileMenuItem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(form)).Text));
+                }
             }
             finally
             {

@@ -126,7 +126,6 @@ namespace ShogiGUI.Tests
         [Theory]
         [InlineData(Language.English, "Error")]
         [InlineData(Language.Japanese, "エラー")]
-        [InlineData(Language.German, "エラー")]
         public void StringResourceFollowsTheChosenLanguage(Language language, string expected)
         {
             try
