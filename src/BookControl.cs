@@ -345,6 +345,7 @@ namespace ShogiGUI
                 foreach (SBookMove move in moves)
                 {
                     var lvi = new System.Windows.Forms.ListViewItem((move.Turn == PlayerColor.Black ? "▲" : "△") + MoveStringExtention.ToString(move.GetMoveData(), MoveStyle, Position, this.rankStyle));
+                    lvi.Tag = move;
                     if (this.highlight)
                     {
                         if (!(activeState && BookInfo.IsActiveState(this.bookInfo, move.NextState, this.bookState.Turn) && BookInfo.IsActiveMove(this.bookInfo, move, weightSum)))
@@ -429,10 +430,9 @@ namespace ShogiGUI
                 foreach (var move in this.bookState.Moves)
                     weightSum += move.Weight;
 
-                var i = 0;
-                foreach (var move in this.bookState.Moves)
+                foreach (System.Windows.Forms.ListViewItem lvi in this.bookListView.Items)
                 {
-                    var lvi = this.bookListView.Items[i];
+                    var move = (SBookMove)lvi.Tag;
                     string weight = string.Format("{0,5:0.00}", ((decimal)move.Weight) / 100);
                     if (weightSum != 0)
                     {
@@ -440,7 +440,6 @@ namespace ShogiGUI
                         weight += string.Format("({0:0.00})", ratio);
                     }
                     lvi.SubItems[this.bookWeightColumnHeader.Index].Text = weight;
-                    i++;
                 }
             }
         }
@@ -599,7 +598,7 @@ namespace ShogiGUI
 
                 if (idx < this.bookState.Moves.Count)
                 {
-                    var move = this.bookState.Moves[idx];
+                    var move = (SBookMove)info.Item.Tag;
                     if (column == this.bookMoveColumnHeader.Index)
                     {
                         /* 指し手 */
@@ -700,7 +699,7 @@ namespace ShogiGUI
                     this.evalToolStripMenuItem.Enabled = true;
                     this.weightNumericUpDown.Tag = "変更中";
                     this.weightToolStripNumericUpDown.Tag = "変更中";
-                    var value = (decimal)this.bookState.Moves[idx].Weight;
+                    var value = (decimal)((SBookMove)this.bookListView.Items[idx].Tag).Weight;
                     if (value > 10000)
                     {
                         this.weightToolStripNumericUpDown.Value = 0;
@@ -750,7 +749,7 @@ namespace ShogiGUI
                 return;
 
             int weight = (int)(numericUpDown.Value * 100);
-            this.bookState.Moves[idx].Weight = weight;
+            ((SBookMove)this.bookListView.Items[idx].Tag).Weight = weight;
             this.OnBookChanged(new BookEventArgs());
             this.UpdateWeightInfo();
         }
@@ -766,7 +765,7 @@ namespace ShogiGUI
 
             var comboBox = (ComboBox)sender;
             SBookMoveEvalution eval = this.EvalFromIndex(comboBox.SelectedIndex);
-            this.bookState.Moves[idx].Evalution = eval;
+            ((SBookMove)this.bookListView.Items[idx].Tag).Evalution = eval;
             bookListView.Items[idx].SubItems[this.bookEvalColumnHeader.Index].Text = evalutionComboBox.Items[comboBox.SelectedIndex].ToString();
             bookListView.Items[idx].SubItems[this.bookEvalColumnHeader.Index].BackColor = this.EvalColor(eval);
             this.OnBookChanged(new BookEventArgs());
@@ -781,8 +780,8 @@ namespace ShogiGUI
             if (idx >= this.bookState.Moves.Count)
                 return;
 
-            var move = this.bookState.Moves[idx];
-            this.bookState.Moves.RemoveAt(idx);
+            var move = (SBookMove)this.bookListView.Items[idx].Tag;
+            this.bookState.Moves.Remove(move);
             this.bookState.Moves.Insert(0, move);
 
             var lvi = bookListView.Items[idx];
@@ -812,7 +811,7 @@ namespace ShogiGUI
                 }
 
                 var idx = this.bookListView.SelectedIndices[0];
-                var bookMove = this.bookState.Moves[idx];
+                var bookMove = (SBookMove)this.bookListView.Items[idx].Tag;
 
                 this.evalutionComboBox.SelectedIndex = this.EvalIndex(bookMove.Evalution);
                 this.evalutionComboBox.Show(this.bookListView, bookListView.Items[idx], this.bookEvalColumnHeader.Index);
@@ -913,7 +912,7 @@ namespace ShogiGUI
             if (idx >= this.bookState.Moves.Count)
                 return;
 
-            var move = this.bookState.Moves[idx];
+            var move = (SBookMove)this.bookListView.Items[idx].Tag;
             if (move.NextState != null)
             {
                 if (move.NextState.Moves.Count != 0)
@@ -947,7 +946,7 @@ namespace ShogiGUI
             else if (sender == evalBlunderToolStripMenuItem)
                 eval = SBookMoveEvalution.Blunder;
 
-            this.bookState.Moves[idx].Evalution = eval;
+            ((SBookMove)this.bookListView.Items[idx].Tag).Evalution = eval;
             bookListView.Items[idx].SubItems[this.bookEvalColumnHeader.Index].Text = evalutionComboBox.Items[this.EvalIndex(eval)].ToString();
             bookListView.Items[idx].SubItems[this.bookEvalColumnHeader.Index].BackColor = this.EvalColor(eval);
             this.evalutionComboBox.SelectedIndex = this.EvalIndex(eval);

@@ -343,6 +343,8 @@ namespace ShogiGUI
 		{
 			var form = new ThinkingInfoForm();
 			form.Game = game;
+			form.Display = !(game.GameMode == GameMode.PLAY && !Settings.GameSettings.EnableThknkInfo);
+			form.UpdateSate();
 			form.NotationChanged += Form1_NotaitonChanged;
 			form.BookChanged += Form1_BookChangedEvent;
 			return form;
@@ -473,6 +475,7 @@ namespace ShogiGUI
 		/// </summary>
 		private void CountDownStart()
 		{
+			UpdateControls();
 			countDown = CountDownStartTime;
 			update_remain_time();
 			TimerStart();

@@ -730,6 +730,7 @@ namespace ShogiGUI
 		private void shogiBan1_MakeMove(object sender, ShogiLib.MakeMoveEventArgs e)
 		{
 			if (game.GameMode != GameMode.PLAY) {
+				undoManager.Keep(game.Notation);
 				if (game.Notation.Continue(false)) {
 					NotifyNotationChanged(sender, ShogiLib.NotationEventId.OTHER);
 				}

@@ -829,6 +829,7 @@ namespace ShogiGUI
 			}
 			else
 			{
+				analyzeNode = notation.MoveCurrent;
 				kibitzer = new Kibitzer(engineNo, Settings.EngineList[engineNo].Name, Settings.EngineList[engineNo]);
 				kibitzer.KibitzerEvent += kibitzer_KibitzerEvent;
 				kibitzer.Connect();
@@ -2105,6 +2106,10 @@ namespace ShogiGUI
 					this.OnGameEvent(new GameEventArgs(GameEventId.StateChanged));
 					break;
 				case KibitzerEventId.CheckMate:
+					if (hintMode == HintMode.CheckMate && Settings.CheckmateSettings.CommentInsert)
+					{
+						analyzeNode.CommentAdd(kibitzer.ThinkInfo.Comment(Properties.Resources.SearchingMate_Text, 1, Settings.AppSettings.MoveStyle, Settings.AppSettings.RankStyle));
+					}
 					this.OnGameEvent(new GameEventArgs(GameEventId.CheckMate));
 					break;
 				case KibitzerEventId.Disconnected:

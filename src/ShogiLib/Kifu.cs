@@ -23,6 +23,7 @@ namespace ShogiLib
         private int bodRank;
         private Handicap handicap;
         private bool started;
+        private bool headerRead;
         private int lineNo;
         private List<string> rootComments;
         private Dictionary<int, MoveNode> lastNodes;
@@ -117,6 +118,7 @@ namespace ShogiLib
             bodRank = 0;
             handicap = Handicap.HIRATE;
             started = false;
+            headerRead = false;
             lineNo = 0;
             rootComments = new List<string>();
             lastNodes = new Dictionary<int, MoveNode>();
@@ -128,6 +130,10 @@ namespace ShogiLib
                     lineNo++;
                     ReadLine(line.Trim());
                 }
+            }
+            if (!started && bod == null && !headerRead)
+            {
+                throw Error();
             }
             Start();
             notation.First();
@@ -232,6 +238,7 @@ namespace ShogiLib
 
         private void Header(string key, string value)
         {
+            headerRead = true;
             switch (key)
             {
                 case "手合割":
@@ -370,6 +377,7 @@ namespace ShogiLib
                     if (ac.EngineNo >= 0)
                     {
                         node.SetEngineEval(ac.EngineNo, ac.Value.Value);
+                        node.Score = ac.Value.Value;
                     }
                     else if (ac.Kind == AnalyzeCommentKind.Game && !node.HasEval)
                     {

@@ -364,11 +364,11 @@ namespace ShogiGUI.Tests
             Menu("newGameMenuItem");
             Until(() => Game.GameMode == GameMode.PLAY && F<System.Windows.Forms.Timer>("remainTimer").Enabled);
             Board("7g7f");
-            Until(() => Current == 2 && Game.Turn == PlayerColor.Black);
+            Until(() => Current == 2 && Game.Turn == PlayerColor.Black && !(bool)Get(form, "delayThinkFlag"));
             Menu("mattaButton");
             Assert.Equal(0, Current);
             Board("2g2f");
-            Until(() => Current == 2 && Game.Turn == PlayerColor.Black);
+            Until(() => Current == 2 && Game.Turn == PlayerColor.Black && !(bool)Get(form, "delayThinkFlag"));
             Menu("resignToolStripButton");
             Until(() => seen.Contains("PlayResultForm"));
             Assert.Equal(new object[] { MoveType.Resign, 3, GameMode.INPUT }, new object[] { Game.Notation.MoveCurrent.MoveType, Current, Game.GameMode });
@@ -380,6 +380,16 @@ namespace ShogiGUI.Tests
             Until(() => Game.GameMode != GameMode.PLAY);
             Assert.Equal(MoveType.Stop, Game.Notation.MoveCurrent.MoveType);
             Assert.Single(seen, "PlayResultForm");
+        }
+
+        [Fact]
+        public void GameToolbarFollowsTheTurn_34()
+        {
+            Start("Capture");
+            Fill<GameStartForm>("okButton", "blackCombo", 1);
+            Menu("newGameMenuItem");
+            Until(() => Game.GameMode == GameMode.PLAY && Current == 1 && !(bool)Get(form, "delayThinkFlag"));   // 駒の動きの後に人の手番
+            Assert.Equal(new[] { false, true, true }, new[] { "rapidButton", "resignToolStripButton", "mattaButton" }.Select(name => F<ToolStripItem>(name).Enabled).ToArray());
         }
 
         [Fact]
@@ -430,11 +440,13 @@ namespace ShogiGUI.Tests
             // フォルダの連続解析: 解析した棋譜を書き戻し、結果のダイアログは出さない
             string dir = Path.GetDirectoryName(WriteFile("kifs/a.kifu", Kif("   1 ７六歩(77)\n   2 ３四歩(33)")));
             File.WriteAllText(Path.Combine(dir, "b.kifu"), Kif("   1 ２六歩(27)\n   2 ８四歩(83)"));
+            File.WriteAllText(Path.Combine(dir, "c.kifu"), "P1 this is not a record\n");
             Fill<AnalyzerStartForm>("okButton", "continuousCheckBox", true, "folderTextBox", dir);
             seen.Clear();
             Menu("analyzerStartMenuItem");
             Until(() => seen.Contains("MyMessageBox"));
             Assert.All(new[] { "a.kifu", "b.kifu" }, file => Assert.Contains(ReadKif(Path.Combine(dir, file)).MoveNodes.Last().CommentList, IsAnalysis));
+            Assert.Equal("P1 this is not a record\n", File.ReadAllText(Path.Combine(dir, "c.kifu")));   // 棋譜でないファイルは飛ばす
             Assert.DoesNotContain("AnalyzeResultForm", seen);
         }
 
@@ -452,9 +464,11 @@ namespace ShogiGUI.Tests
             CheckMateResultForm result = null;
             Answer<CheckMateResultForm>(f => { result = f; f.Close(); });
             Load("position sfen 4k4/9/4P4/9/9/9/9/9/K8 b G 1");
+            Settings.CheckmateSettings.CommentInsert = true;
             Menu("mateToolStripButton");
             Until(() => result != null);
             Assert.Equal(new object[] { ThinkInfoCheckMate.MATE, 1 }, new object[] { result.CheckMateResult, result.CheckMateNum });
+            Assert.Contains("*" + Properties.Resources.SearchingMate_Text + " 1" + Properties.Resources.NMovesInCheckMate_Text, string.Join("\n", Game.Notation.MoveCurrent.CommentList));
 
             // 思考情報ウィンドウ: 読み筋をコメントへ、分岐へ、定跡へ、並べて表示
             Load("position startpos moves 7g7f 3c3d");
@@ -741,6 +755,7 @@ namespace ShogiGUI.Tests
             SBookState root = Game.Book.GetBookState(new SPosition());
             Assert.Equal(new[] { "▲２六歩(27)", "▲７六歩(77)" }, rows());
             list.Items[1].Selected = true;
+            Assert.All(new[] { "upButton", "downButton" }, name => Assert.True(Find<Button>(control, name).Visible && Find<Button>(control, name).Right <= list.Right, name));
             Find<Button>(control, "upButton").PerformClick();
             Assert.Equal(new[] { "▲７六歩(77)", "▲２六歩(27)" }, rows());
             Assert.Equal(Move("7g7f"), root.Moves[0].GetMoveData());
@@ -762,6 +777,29 @@ namespace ShogiGUI.Tests
             Rectangle cell = list.Items[0].SubItems[0].Bounds;
             CallOn(control, "bookListView_MouseClick", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
             Assert.Equal("position startpos moves 2g2f", Usi());
+        }
+
+        [Fact]
+        public void SortedBookTabActsOnTheMoveOfTheClickedRow_48()
+        {
+            Start();
+            OpenBook(BookFile("a.sbk", Opening, Opening, "   1 ２六歩(27)"));
+            var control = F<BookControl>("bookControl1");
+            var list = Find<ListView>(control, "bookListView");
+            SBookState root = Game.Book.GetBookState(new SPosition());
+            SBookMove seven = root.Moves.Single(m => m.GetMoveData().Equals(Move("7g7f")));
+            CallOn(control, "bookListView_ColumnClick", list, new ColumnClickEventArgs(((ColumnHeader)Get(control, "bookGamesColumnHeader")).DisplayIndex));
+            Assert.Equal(new[] { "▲７六歩(77)", "▲２六歩(27)" }, list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());   // 対局数の多い順
+            Assert.NotSame(seven, root.Moves[0]);
+            list.Items[0].Selected = true;
+            ((NumericUpDown)Get(control, "weightNumericUpDown")).Value = 7;
+            Assert.Equal(700, seven.Weight);
+            list.Items[0].Selected = true;
+            Context(list, control, "evalForceToolStripMenuItem");
+            Assert.Equal(SBookMoveEvalution.Forced, seven.Evalution);
+            Rectangle cell = list.Items[0].SubItems[0].Bounds;
+            CallOn(control, "bookListView_MouseClick", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
+            Assert.Equal("position startpos moves 7g7f", Usi());
         }
 
         [Fact]

@@ -198,6 +198,29 @@ namespace ShogiGUI.Tests
         }
 
         [Fact]
+        public void BoardAndStandsArePaintedWholeAtTheLargestSize()
+        {
+            var ban = new ShogiBan { Dock = DockStyle.Fill };
+            using (var host = new Form { ClientSize = new Size(1600, 1400) })
+            {
+                host.Controls.Add(ban);
+                Shown(host);
+                ban.Notation = Record("1 ７六歩(77)");
+                using (var bmp = new Bitmap(ban.Width, ban.Height))
+                {
+                    ban.DrawToBitmap(bmp, new Rectangle(0, 0, bmp.Width, bmp.Height));
+                    foreach (string area in new[] { "banRect", "okuKomadai", "temaeKomadai" })
+                    {
+                        var r = (Rectangle)typeof(ShogiBan).GetField(area, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ban);
+                        Assert.True(r.Height > 900, area);
+                        Assert.Equal(bmp.GetPixel(r.X + 2, r.Y + 2), bmp.GetPixel(r.X + 2, r.Bottom - 2));
+                    }
+                }
+                Assert.Empty(errors);
+            }
+        }
+
+        [Fact]
         public void OptionsShowAndStoreTheirSettings()
         {
             AppSettings app = Settings.AppSettings;

@@ -348,6 +348,26 @@ namespace ShogiGUI.Tests
             Assert.False(F<ToolStripItem>(form, "redoMenuItem").Enabled);
         }
 
+        [Fact]
+        public void MoveOnTheBoardIsUndoneAndRedone()
+        {
+            Form1 form = Start();
+            Go(form, 4);
+            var board = F<ShogiBan>(form, "shogiBan1");
+            Play(board, 26, 25);
+            Assert.Equal(Moves + " ２五歩(26)", MovesOf(N(form)));
+            Assert.True(F<ToolStripItem>(form, "undoMenuItem").Enabled);
+            Menu(form, "editMenuItem", "undoMenuItem");
+            Assert.Equal(Moves, MovesOf(N(form)));
+            Menu(form, "editMenuItem", "redoMenuItem");
+            Assert.Equal(Moves + " ２五歩(26)", MovesOf(N(form)));
+            Menu(form, "editMenuItem", "undoMenuItem");
+            Go(form, 4);
+            Play(board, 97, 96);
+            Assert.Equal(Moves + " ９六歩(97)", MovesOf(N(form)));
+            Assert.False(F<ToolStripItem>(form, "redoMenuItem").Enabled);
+        }
+
         [Theory]
         [InlineData("copyMenuItem", "   2 ３四歩(33)")]
         [InlineData("ki2CopyToolMenuItem", "▲７六歩")]
@@ -513,6 +533,7 @@ namespace ShogiGUI.Tests
             Assert.Equal(new AppSettings().Width, form.Width);
             Assert.True(F<CommentForm>(form, "commentForm").IsDisposed);
             Assert.Equal(DockState.Document, F<ThinkingInfoForm>(form, "thinkingInfoForm").DockState);
+            Assert.False(F<SplitContainer>(F<ThinkingInfoForm>(form, "thinkingInfoForm"), "splitContainer1").Visible);  // 一つの思考情報だけ
         }
 
         [Fact]
@@ -652,6 +673,19 @@ namespace ShogiGUI.Tests
             Assert.Contains("９四歩(93)", Clipboard.GetText());
             Click(joint, "mergeJointBoardMenuItem");
             Assert.Contains(N(form).MoveCurrent.Children, c => Kifu.GetMoveString(c) == "９四歩(93)");
+        }
+
+        [Fact]
+        public void GraphDrawsTheEngineLineOfARecordReadWithEvaluations()
+        {
+            Form1 form = Start();
+            var graph = F<EvalGraphControl>(form, "evalGraph1");
+            Assert.True(graph.CanDrawGraph(EvalType.Engine0));
+            using (var bmp = new Bitmap(graph.Width, graph.Height))
+            {
+                graph.DrawToBitmap(bmp, new Rectangle(Point.Empty, bmp.Size));
+                Assert.Contains(Enumerable.Range(0, bmp.Width * bmp.Height).Select(i => bmp.GetPixel(i % bmp.Width, i / bmp.Width)), c => c.R > 200 && c.G < 60 && c.B < 60);
+            }
         }
 
         [Theory]
