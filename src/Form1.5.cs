@@ -588,15 +588,18 @@ namespace ShogiGUI
 			undoManager.Keep(game.Notation);
 			kifFilenameMng.Initialize();
 			try {
+				var notation = new SNotation();
 				if (Csa.IsCsa(text)) {
-					new Csa().LoadFromString(game.Notation, text);
+					new Csa().LoadFromString(notation, text);
 				}
 				else if (Sfen.IsSfen(text)) {
-					Sfen.LoadNotation(game.Notation, text);
+					Sfen.LoadNotation(notation, text);
 				}
 				else {
-					new Kifu(false).FromString(game.Notation, text);
+					new Kifu(false).FromString(notation, text);
 				}
+				game.Notation = notation;
+				NotationDataChanged();
 			}
 			catch (NotationException ex) {
 				MyMessageBox.Show(this, ex.Message + " " + Properties.Resources.LineNo_Text + " : " + ex.Line.ToString(), Properties.Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -414,6 +414,20 @@ namespace ShogiGUI.Tests
             Assert.Equal(Moves, MovesOf(N(form)));
         }
 
+        [Theory]
+        [InlineData("P1 this is not a record")]   // CSA の盤面の行に見える
+        [InlineData("this is not a record")]
+        public void PasteOfTextThatIsNoRecordShowsTheErrorAndKeepsTheRecord(string text)
+        {
+            Form1 form = Start();
+            var texts = new List<string>();
+            ExpectMessage("okButton", texts);
+            Clipboard.SetDataObject(text, true);
+            Menu(form, "editMenuItem", "pasteMenuItem");
+            Assert.Single(texts);
+            Assert.Equal(Moves, MovesOf(N(form)));
+        }
+
         [Fact]
         public void BoardEditSetsUpPositionsAndMovesPiecesBetweenBoardStandAndBox()
         {
