@@ -164,6 +164,9 @@ namespace ShogiGUI
 
 		#region Controls
 
+		/// <summary>対局中で思考情報を見せない設定か</summary>
+		private bool HideThinkInfo => game.GameMode == GameMode.PLAY && !Settings.GameSettings.EnableThknkInfo;
+
 		/// <summary>
 		/// 状態に合わせてメニュー・ツールバー・盤・ウィンドウの有効無効を変える
 		/// </summary>
@@ -173,7 +176,7 @@ namespace ShogiGUI
 			bool busy = game.IsBusy;
 			bool play = mode == GameMode.PLAY;
 			bool canChange = CanNotationChange();
-			bool hideThink = play && !Settings.GameSettings.EnableThknkInfo;
+			bool hideThink = HideThinkInfo;
 
 			newMenuItem.Enabled = openMenuItem.Enabled = saveMenuItem.Enabled = saveAsMenuItem.Enabled = canChange;
 			webImportMenuItem.Enabled = canChange && shogiBan1.ShogiBanMode == ShogiBanMode.NORMAL;
@@ -343,7 +346,7 @@ namespace ShogiGUI
 		{
 			var form = new ThinkingInfoForm();
 			form.Game = game;
-			form.Display = !(game.GameMode == GameMode.PLAY && !Settings.GameSettings.EnableThknkInfo);
+			form.Display = !HideThinkInfo;
 			form.UpdateSate();
 			form.NotationChanged += Form1_NotaitonChanged;
 			form.BookChanged += Form1_BookChangedEvent;
@@ -475,7 +478,6 @@ namespace ShogiGUI
 		/// </summary>
 		private void CountDownStart()
 		{
-			UpdateControls();
 			countDown = CountDownStartTime;
 			update_remain_time();
 			TimerStart();

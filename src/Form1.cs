@@ -357,6 +357,7 @@ namespace ShogiGUI
 					break;
 
 				case GameEventId.TakeTurn:
+					UpdateControls();
 					CountDownStart();
 					break;
 
