@@ -17,7 +17,7 @@ namespace ShogiGUI
         public int Width = 1100;
         public int Height = 800;
         public bool Maximized;
-        public int SplitterDistance = 560;
+        public int SplitterDistance = 500;
         public int UpSplitterDistance = 640;
         public int JointBoardFormWidth = 800;
         public int JointBoardFormHeight = 450;

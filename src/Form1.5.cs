@@ -587,8 +587,6 @@ namespace ShogiGUI
 				return;
 			}
 
-			undoManager.Keep(game.Notation);
-			kifFilenameMng.Initialize();
 			try {
 				var notation = new SNotation();
 				if (Csa.IsCsa(text)) {
@@ -600,21 +598,21 @@ namespace ShogiGUI
 				else {
 					new Kifu(false).FromString(notation, text);
 				}
+				undoManager.Keep(game.Notation);
+				kifFilenameMng.Initialize();
 				game.Notation = notation;
 				NotationDataChanged();
+				BoardEditLoad();
+				if (Settings.AppSettings.AfterPosition == LoadNotationAfterPosition.Last) {
+					game.Notation.Last();
+				}
+				NotifyNotationChanged(this, NotationEventId.LOAD);
 			}
 			catch (NotationException ex) {
 				MyMessageBox.Show(this, ex.Message + " " + Properties.Resources.LineNo_Text + " : " + ex.Line.ToString(), Properties.Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
 			catch (Exception ex) {
 				MyMessageBox.Show(this, ex.Message, Properties.Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
-			}
-			finally {
-				BoardEditLoad();
-				if (Settings.AppSettings.AfterPosition == LoadNotationAfterPosition.Last) {
-					game.Notation.Last();
-				}
-				NotifyNotationChanged(this, NotationEventId.LOAD);
 			}
 		}
 

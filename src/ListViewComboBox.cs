@@ -18,7 +18,9 @@ namespace ShogiGUI
             Width = bounds.Width;
             SetPosition(parent, item, subitemIndex);
             Show();
-            BringToFront();
+            // Mono は表示し直した子を ListView 自身の項目領域の下に置くので、付け直して前に出す
+            Parent = null;
+            Parent = parent;
         }
 
         /// <summary>

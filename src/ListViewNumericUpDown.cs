@@ -36,6 +36,9 @@ namespace ShogiGUI
             Text = item.SubItems[subitemIndex].Text;
 
             Show();
+            // Mono は表示し直した子を ListView 自身の項目領域の下に置くので、付け直して前に出す
+            Parent = null;
+            Parent = parent;
         }
 
         public void SetPosition(ListView parent, ListViewItem item, int subitemIndex)

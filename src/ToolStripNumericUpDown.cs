@@ -15,8 +15,20 @@ namespace ShogiGUI
         public event EventHandler ValueChanged;
 
         public ToolStripNumericUpDown()
-            : base(new NumericUpDown())
+            : base(new MenuNumericUpDown())
         {
+        }
+
+        /// <summary>
+        /// 打鍵をメニューのショートカット探しに回さない NumericUpDown
+        /// (Mono はドロップダウンの中のコントロールから探すと Form へのキャストで落ちる)
+        /// </summary>
+        private class MenuNumericUpDown : NumericUpDown
+        {
+            protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+            {
+                return false;
+            }
         }
 
         [Browsable(false)]

@@ -404,6 +404,9 @@ namespace ShogiGUI.Tests
             Assert.Equal(Move("8h2b+"), Game.ThinkInfoAnalyzer.GetThinkInfoItem(1).MoveDataList[0]);
             ListView list = Find<ConsiderInfoControl>(F<Form>("considerForm"), "considerInfoControl").ListView;
             Until(() => list.Items.Count != 0);
+            // 既定の窓の大きさで、横スクロールバーが出ても候補が三行見える
+            Rectangle row = list.Items[0].Bounds;
+            Assert.True(row.Top + 3 * row.Height + SystemInformation.HorizontalScrollBarHeight <= list.ClientSize.Height, row + " " + list.ClientSize);
             Call("ProcessDialogKey", Keys.Left);
             Assert.Equal(1, Current);
             Until(follows);
@@ -800,6 +803,63 @@ namespace ShogiGUI.Tests
             Rectangle cell = list.Items[0].SubItems[0].Bounds;
             CallOn(control, "bookListView_MouseClick", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
             Assert.Equal("position startpos moves 7g7f", Usi());
+        }
+
+        [Fact]
+        public void WeightTypedIntoTheBookContextMenuSetsTheWeightOfTheClickedRow_48()
+        {
+            Start();
+            OpenBook(BookFile("a.sbk", Opening, "   1 ２六歩(27)"));
+            var control = F<BookControl>("bookControl1");
+            var list = Find<ListView>(control, "bookListView");
+            SBookState root = Game.Book.GetBookState(new SPosition());
+            list.Items[1].Selected = true;
+            list.ContextMenuStrip.Show(list, new Point(5, 5));
+            Pump(50);
+            TextBox edit = ((ToolStripNumericUpDown)Get(control, "weightToolStripNumericUpDown")).NumericUpDown.Controls.OfType<TextBox>().Single();
+            edit.Focus();
+            edit.SelectAll();
+            // メッセージループと同じく、先に PreProcessMessage (メニューのショートカット探し) に回してから送る
+            foreach (var key in new[] { Tuple.Create(Keys.D6, '6'), Tuple.Create(Keys.Enter, '\r') })
+            {
+                Message down = Message.Create(edit.Handle, 0x100, (IntPtr)key.Item1, IntPtr.Zero);
+                if (!edit.PreProcessMessage(ref down))
+                {
+                    CallOn(edit, "WndProc", down);
+                    CallOn(edit, "WndProc", Message.Create(edit.Handle, 0x102, (IntPtr)key.Item2, IntPtr.Zero));
+                }
+                Pump(50);
+            }
+            list.ContextMenuStrip.Close();
+            Pump(50);
+            Assert.Equal(new[] { 100, 600 }, root.Moves.Select(m => m.Weight).ToArray());
+        }
+
+        [Fact]
+        public void WeightBoxIsSeenOverTheRowAfterTheBookListIsRebuilt_48()
+        {
+            Start();
+            OpenBook(BookFile("a.sbk", Opening, "   1 ２六歩(27)"));
+            var control = F<BookControl>("bookControl1");
+            var list = Find<ListView>(control, "bookListView");
+            list.Items[0].Selected = true;
+            Find<Button>(control, "downButton").PerformClick();
+            list.Items[1].Selected = true;
+            Pump(200);
+            // 重みの箱の上下ボタンの所に、選んだ行の水色ではなく箱が映っている
+            foreach (Control box in new Control[] { (Control)Get(control, "weightNumericUpDown"), (Control)Get(control, "evalutionComboBox") })
+            {
+                Point point = box.PointToScreen(new Point(box.Width - 6, box.Height / 2));
+                using (var bitmap = new Bitmap(1, 1))
+                {
+                    using (Graphics graphics = Graphics.FromImage(bitmap))
+                    {
+                        graphics.CopyFromScreen(point, Point.Empty, new Size(1, 1));
+                    }
+                    Assert.NotEqual(Color.LightBlue.ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
+                    Assert.NotEqual(Color.White.ToArgb(), bitmap.GetPixel(0, 0).ToArgb());
+                }
+            }
         }
 
         [Fact]

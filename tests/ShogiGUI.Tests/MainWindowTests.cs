@@ -420,12 +420,17 @@ namespace ShogiGUI.Tests
         public void PasteOfTextThatIsNoRecordShowsTheErrorAndKeepsTheRecord(string text)
         {
             Form1 form = Start();
+            Go(form, 2);
+            Settings.AppSettings.AfterPosition = LoadNotationAfterPosition.Last;
             var texts = new List<string>();
             ExpectMessage("okButton", texts);
             Clipboard.SetDataObject(text, true);
             Menu(form, "editMenuItem", "pasteMenuItem");
             Assert.Single(texts);
             Assert.Equal(Moves, MovesOf(N(form)));
+            Assert.Equal(2, N(form).MoveCurrent.Number);
+            Assert.Equal(CommandLinePath, F<KifuFilenameMng>(form, "kifFilenameMng").FileName);
+            Assert.Equal(0, F<UndoManager>(form, "undoManager").UndoCount);
         }
 
         [Fact]
