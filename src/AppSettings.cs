@@ -30,7 +30,7 @@ namespace ShogiGUI
         public bool DispComment = true;
         public bool DispBranch = true;
         public int NotationListViewMoveWidth = 120;
-        public int NotationListViewTimeWidth = 80;
+        public int NotationListViewTimeWidth = 90;
         public int NotationListViewEvalWidth = 60;
         public int NotationListViewStateWidth = 60;
         public int NotationListViewEvalMoveWidth = 90;
