@@ -603,7 +603,7 @@ namespace ShogiGUI
         private void LoadSettings()
         {
             loadSettings = true;
-            for (int i = 0; i < Settings.AppSettings.AnalyzeListFormColumnWidth.Length - 1; i++)
+            for (int i = 0; i < Settings.AppSettings.AnalyzeListFormColumnWidth.Length; i++)
             {
                 listView1.Columns[i].Width = Settings.AppSettings.AnalyzeListFormColumnWidth[i];
             }

@@ -118,6 +118,7 @@ namespace ShogiGUI
 				if (fm.ShowDialog() == DialogResult.OK) {
 					book = fm.Book;
 				}
+				fm.Dispose();
 			}
 		}
 

@@ -97,8 +97,14 @@ namespace ShogiGUI
 							int lineno = 1;
 							while ((line = sr.ReadLine()) != null) {
 								if (line.StartsWith("sfen") || line.StartsWith("startpos") || line.StartsWith("position")) {
-									ShogiLib.Sfen.LoadNotation(notation, line);
-									book2.Add(notation, param.Option);
+									try {
+										ShogiLib.Sfen.LoadNotation(notation, line);
+										book2.Add(notation, param.Option);
+									}
+									catch (Exception ex) {
+										// 読めない行は飛ばして次の行に進む
+										AppDebug.Log.Error(string.Format("{0}:{1}: {2}", fname, lineno, ex.Message));
+									}
 								}
 								bg.ReportProgress(ss * 100 / this.files.Length, string.Format("{0}:{1}", lineno, fname));
 								lineno++;
@@ -180,6 +186,14 @@ namespace ShogiGUI
 			backgroundWorker1.CancelAsync();
 		}
 
+		private void BookMergeExec_FormClosing(object sender, FormClosingEventArgs e) {
+			// 取り込み中は取り消しを頼み、取り込みが止まって結果を出すまで閉じない
+			if (backgroundWorker1.IsBusy) {
+				backgroundWorker1.CancelAsync();
+				e.Cancel = true;
+			}
+		}
+
 		/// <summary>
 		/// 使用されているリソースに後処理を実行します。
 		/// </summary>
@@ -248,6 +262,7 @@ namespace ShogiGUI
 			this.Name = "BookMergeExec";
 			this.ShowIcon = false;
 			this.Load += new System.EventHandler(this.BookMergeExec_Load);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.BookMergeExec_FormClosing);
 			this.ResumeLayout(false);
 			this.PerformLayout();
 		}

@@ -221,6 +221,7 @@ namespace ShogiGUI
         public void ClearConsiderInfo()
         {
             considerInfo.Clear();
+            thinkInfoListView.Items.Clear();
         }
 
         public void AddConsiderInfo(int no, ConsiderEngineSettings engine, ThinkInfo info)
@@ -774,7 +775,7 @@ namespace ShogiGUI
                 addBranchMenuItem.Visible = true;
                 jointBoardMenuItem.Visible = true;
                 bookAddToolStripMenuItem.Visible = true;
-                makeMoveToolStripMenuItem.Visible = true;
+                makeMoveToolStripMenuItem.Visible = enableMakeMove;
 
                 enableToolStripMenuItem.Visible = false;
                 multipvNumToolStripMenuItem.Visible = false;
@@ -836,7 +837,7 @@ namespace ShogiGUI
                     {
                         notation.AddMove(new MoveDataEx(info.Ponder));
                     }
-                    if(item.MoveDataList.Count != 0)
+                    if(item.MoveDataList != null && item.MoveDataList.Count != 0)
                     {
                         notation.AddMove(item.MoveDataList[0]);
                     }

@@ -9,7 +9,7 @@ namespace ShogiGUI
             {
                 npsStr = $"{nps}N/sec";
             }
-            else if (nps < 1000000000)
+            else if (nps < 10000000)
             {
                 npsStr = $"{nps / 1000}kN/sec";
             }

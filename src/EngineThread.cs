@@ -98,6 +98,7 @@ namespace ShogiGUI
         public EngineThread(USIEngine engine)
         {
             queue = new ThreadQueue();
+            this.engine = engine;
             this.thread = new Thread(DoWork);
             this.thread.Start(engine);
             this.syncContext = SynchronizationContext.Current;
@@ -217,9 +218,12 @@ namespace ShogiGUI
                 quit = true;
                 queue.Clear();
                 queue.Add(new EngineThreadMessage(EngineCommand.ThreadEnd));
-                thread.Join(10000);
-                queue.Dispose();
+                if (Thread.CurrentThread != thread)
+                {
+                    thread.Join(10000);
+                }
             }
+            queue.Dispose();
         }
         public void CheckEngine(string path, bool no_window)
         {

@@ -339,7 +339,7 @@ namespace ShogiGUI {
         points[1].X = x * scale + width * scale;
         points[1].Y = y * scale;
         points[2].X = x * scale + width * scale / 2;
-        points[2].Y = y * scale + height * scale / 2;
+        points[2].Y = y * scale + height * scale;
       } else {
         points[0].X = x * scale;
         points[0].Y = y * scale + height * scale;

@@ -493,9 +493,13 @@ namespace ShogiGUI
 
 				private void normalMenuItem_Click(object sender, EventArgs e)
 				{
-						Clipboard.SetDataObject(
-								Sfen.FSenReaderWEB(game.Notation, Settings.AppSettings.WebTitle, Settings.AppSettings.WebName),
-								true);
+						try
+						{
+								Clipboard.SetDataObject(
+										Sfen.FSenReaderWEB(game.Notation, Settings.AppSettings.WebTitle, Settings.AppSettings.WebName),
+										true);
+						}
+						catch { }
 				}
 
 				private void imgsrcMenuItem_Click(object sender, EventArgs e)

@@ -823,10 +823,11 @@ namespace ShogiGUI
                     game.Book = SBook.Load(bookOpenFileDialog.FileName);
                     bookLabel.Text = Path.GetFileNameWithoutExtension(bookOpenFileDialog.FileName);
                 }
-                catch
+                catch (Exception ex)
                 {
                     bookFileName = string.Empty;
                     game.Book = null;
+                    MyMessageBox.Show(this, ex.Message, Properties.Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
                 finally
                 {

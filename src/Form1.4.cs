@@ -139,17 +139,16 @@ namespace ShogiGUI {
                     } catch (Exception ex) {
                         MyMessageBox.Show(this, ex.Message, Resources.Error_Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
-                    } finally {
-                        SBookAddOption op = new SBookAddOption();
-                        op.Moves = Settings.AppSettings.BookAddNum;
-                        op.PriorityOriginal = Settings.AppSettings.BookPriorityOriginal;
-                        op.Comment = Settings.AppSettings.BookAddComment;
-                        op.MinimalGames = Settings.AppSettings.BookGameNum;
-                        op.BlackWeightNotAdd = Settings.AppSettings.BookBlackWeightNotAdd;
-                        op.WhiteWeightNotAdd = Settings.AppSettings.BookWhiteWeightNotAdd;
-                        game.Book.Add(notation, op);
-                        NotifyBookChanged(this, BookEventId.Other);
                     }
+                    SBookAddOption op = new SBookAddOption();
+                    op.Moves = Settings.AppSettings.BookAddNum;
+                    op.PriorityOriginal = Settings.AppSettings.BookPriorityOriginal;
+                    op.Comment = Settings.AppSettings.BookAddComment;
+                    op.MinimalGames = Settings.AppSettings.BookGameNum;
+                    op.BlackWeightNotAdd = Settings.AppSettings.BookBlackWeightNotAdd;
+                    op.WhiteWeightNotAdd = Settings.AppSettings.BookWhiteWeightNotAdd;
+                    game.Book.Add(notation, op);
+                    NotifyBookChanged(this, BookEventId.Other);
                 }
             }
         }

@@ -785,14 +785,11 @@ namespace ShogiGUI
 
 			if (kibitzer != null)
 			{
-				if (this.hintMode != hintMode)
+				if (kibitzer.EngineNo != engineNo)
 				{
-					if (kibitzer.EngineNo != engineNo)
-					{
-						kibitzer.KibitzerEvent -= kibitzer_KibitzerEvent;
-						kibitzer.Disconnect();
-						kibitzer = null;
-					}
+					kibitzer.KibitzerEvent -= kibitzer_KibitzerEvent;
+					kibitzer.Disconnect();
+					kibitzer = null;
 				}
 			}
 

@@ -402,6 +402,7 @@ namespace ShogiGUI
                 else
                 {
                     state = KibitzerState.Error;
+                    startFlag = false;
                 }
 
                 OnEvent(new KibitzerEventArgs(KibitzerEventId.Connected));

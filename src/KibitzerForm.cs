@@ -319,7 +319,7 @@ namespace ShogiGUI
 
         private bool thinkInfoControl_BookEnabledCheckEvent(object sender, EventArgs e)
         {
-            return Game.Book != null && Game.Book.ContainsKey(kibitzer.Position);
+            return Game.Book != null && kibitzer != null && Game.Book.ContainsKey(kibitzer.Position);
         }
 
         private void timer1_Tick(object sender, EventArgs e)

@@ -724,6 +724,7 @@ namespace ShogiGUI
                 {
                     disableDispThinkInfo = value;
                     UpdateColumHeader();
+                    UpdateAll(false);
                 }
             }
         }

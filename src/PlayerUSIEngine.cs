@@ -219,6 +219,7 @@ namespace ShogiGUI
                     // A search still running is stopped so it does not answer alongside the book
                     // move.
                     if (think) {
+                        think = false;
                         usiEngine.Stop();
                     }
                     // Must be stored before BookMove, because engineThread_Event reads it when

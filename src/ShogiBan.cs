@@ -957,6 +957,7 @@ namespace ShogiGUI
         {
             int width = bmp.Width / 8;
             int height = bmp.Height / 4;
+            komaImageList.ForEach(b => b.Dispose());
             komaImageList.Clear();
             for (int i = 0; i < 4; i++)
             {
@@ -1029,6 +1030,7 @@ namespace ShogiGUI
 
             var g = Graphics.FromImage(offscreen);
             DrawAll(g);
+            g.Dispose();
             Invalidate();
         }
 
@@ -1043,6 +1045,7 @@ namespace ShogiGUI
 
             startime = System.DateTime.Now.Ticks;
             DrawMoveNext(g);
+            g.Dispose();
             Invalidate(new Rectangle(op.Xpos - komaWidth / 2, op.Ypos - komaHeight / 2, komaWidth, komaHeight));
         }
 
@@ -1058,6 +1061,7 @@ namespace ShogiGUI
 
             startime = System.DateTime.Now.Ticks;
             DrawMovePrev(g);
+            g.Dispose();
         }
 
 
@@ -1426,6 +1430,7 @@ namespace ShogiGUI
             }
 
             g.TextRenderingHint = TextRenderingHint.SystemDefault;
+            format.Dispose();
         }
 
         private void DrawPieceBox(Graphics g)
@@ -1905,6 +1910,7 @@ namespace ShogiGUI
 
             var g = Graphics.FromImage(offscreen);
             DrawTemaeKomadai(g);
+            g.Dispose();
             Invalidate(temaeKomadai);
         }
 
@@ -1919,6 +1925,7 @@ namespace ShogiGUI
 
             var g = Graphics.FromImage(offscreen);
             DrawOkuKomadai(g);
+            g.Dispose();
             Invalidate(okuKomadai);
         }
 
@@ -1936,6 +1943,7 @@ namespace ShogiGUI
             DrawPiece(g, square);
             InvalidateMasu(g, square);
             DrawBoardGridLine(g);
+            g.Dispose();
         }
 
         private void DrawOffscreenPieceBox()
@@ -1949,6 +1957,7 @@ namespace ShogiGUI
 
             var g = Graphics.FromImage(offscreen);
             DrawPieceBox(g);
+            g.Dispose();
             Invalidate(pieceBoxLeft);
         }
 
@@ -2647,6 +2656,7 @@ namespace ShogiGUI
                         matrix.Translate(from.X, from.Y);
                         matrix.Rotate(angle);
                         path.Transform(matrix);
+                        matrix.Dispose();
                         g.FillPath(brush, path);
                         g.DrawPath(pen, path);
 
@@ -3229,7 +3239,7 @@ namespace ShogiGUI
                 int old_xpos = op.Xpos;
                 int old_ypos = op.Ypos;
                 Invalidate(new Rectangle(old_xpos - komaWidth / 2, old_ypos - komaHeight / 2, komaWidth, komaHeight));
-                Invalidate(new Rectangle(op.Xpos - komaWidth / 2, op.Ypos - komaHeight / 2, komaWidth, komaHeight));
+                Invalidate(new Rectangle(e.X - komaWidth / 2, e.Y - komaHeight / 2, komaWidth, komaHeight));
                 op.SetPosition(e.X, e.Y);
             }
         }
@@ -3990,6 +4000,8 @@ namespace ShogiGUI
                 {
                     imageAttrTrans.Dispose();
                 }
+
+                komaImageList.ForEach(b => b.Dispose());
             }
 
             base.Dispose(disposing);

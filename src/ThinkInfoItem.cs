@@ -244,7 +244,7 @@ namespace ShogiGUI
 
             kind = analyzeComment.Kind;
             multipv = analyzeComment.Rank;
-            eval = analyzeComment.Value;
+            eval = analyzeComment.Mate == null ? analyzeComment.Value : null;
             if (analyzeComment.Time != string.Empty)
             {
                 time = (int)AnalyzeCommentTokenizer.ParseTime(analyzeComment.Time);

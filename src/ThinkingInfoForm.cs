@@ -37,7 +37,7 @@ namespace ShogiGUI
             }
             set
             {
-                this.dispDouble = false;
+                this.dispDouble = value;
             }
         }
 
@@ -205,8 +205,10 @@ namespace ShogiGUI
 
             if (node != null) {
                 foreach (int i in info_control.ListView.SelectedIndices) {
-                    var item = think_info.Items[i];
-                    ShogiLib.SNotationUtility.AddBranches(this.Game.Notation, think_info.Ponder, item.MoveDataList, node, add_mode);
+                    if (i < think_info.Items.Count) {
+                        var item = think_info.Items[i];
+                        ShogiLib.SNotationUtility.AddBranches(this.Game.Notation, think_info.Ponder, item.MoveDataList, node, add_mode);
+                    }
                 }
             }
         }

@@ -659,6 +659,9 @@ namespace ShogiGUI
             if (disposing && currentPen != null) {
                 currentPen.Dispose();
             }
+            if (disposing && joinPen != null) {
+                joinPen.Dispose();
+            }
             if (disposing && stringFormat != null) {
                 stringFormat.Dispose();
             }

@@ -63,7 +63,9 @@ namespace ShogiLib {
                         notation.Next(1);
                         var list = notation.MoveCurrent.CommentList;
                         int index = notation.MoveCurrent.CommentList.Count - 1;
-                        list[index] = list[index] + " 読み筋 " + line2;
+                        if(index >= 0) {
+                            list[index] = list[index] + " 読み筋 " + line2;
+                        }
                     }
                     else if(line.StartsWith("best:")) {
                         // 指し手の移動
@@ -106,16 +108,18 @@ namespace ShogiLib {
             // 指し手の移動
             string[] moveList = line.Split(' ');
             string pv = string.Empty;
+            SPosition position = (SPosition)notation.Position.Clone();
 
             foreach(var str in moveList) {
                 if(str.Length < 4) {
                     break;
                 }
                 MoveData mov;
-                mov = ParseMove(notation.Position, str);
+                mov = ParseMove(position, str);
                 pv += (mov.Turn == PlayerColor.Black) ? "▲" : "△";
                 pv += Kifu.GetMoveString(mov);
                 pv += " ";
+                position.Move(mov);
             }
             return pv;
         }

@@ -126,6 +126,31 @@ namespace ShogiGUI.Tests
         }
 
         [Fact]
+        public void ConsiderInfoControl_TakesFewerEnginesAfterClearAndMakesNoMoveFromARowWithoutMoves()
+        {
+            var notation = new SNotation();
+            notation.AddMove(M("7g7f"));
+            var info = new ThinkInfo { MoveNode = notation.MoveCurrent, Position = notation.Position };
+            info.Items.Add(new ThinkInfoItem(1) { Eval = 120 });
+            var control = new ConsiderInfoControl { Notation = notation, EnableMakeMove = true };
+            using (Host(control))
+            {
+                for (int no = 0; no < 3; no++)
+                {
+                    control.AddConsiderInfo(no, new ConsiderEngineSettings(), info);
+                }
+                control.UpdateInfoAll();
+                control.ClearConsiderInfo();
+                control.AddConsiderInfo(0, new ConsiderEngineSettings(), info);
+                control.UpdateInfo(0, info);
+                control.ListView.Items[0].Selected = true;
+                typeof(ConsiderInfoControl).GetMethod("makeMoveToolStripMenuItem_Click", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { null, EventArgs.Empty });
+            }
+            Assert.Single(control.ListView.Items);
+            Assert.Equal(1, notation.MoveCurrent.Number);
+        }
+
+        [Fact]
         public void KomaMoveAnimation_PlaysQueuedMovesInOrder()
         {
             Point from = new Point(10, 10), to = new Point(90, 50);

@@ -119,6 +119,11 @@ namespace ShogiGUI.Tests
         /// <summary>開いたモーダルダイアログを一度だけ操作する (ダイアログのメッセージループで動かす)。20秒で閉じる</summary>
         private void AnswerDialogs()
         {
+            // 閉じたダイアログ (Mono のファイルダイアログは同じフォームを使い回す) は次に開いたときにまた答える
+            foreach (Form f in handled.Keys.Where(f => !f.Visible).ToList())
+            {
+                handled.Remove(f);
+            }
             foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && f.Visible).ToList())
             {
                 Stopwatch watch;
@@ -645,6 +650,10 @@ namespace ShogiGUI.Tests
             Assert.Single(SBook.Load(created).BookStates);
             Menu("bookCloseStripMenuItem");
             Assert.Null(Game.Book);
+            files.Enqueue(WriteFile("bad.sbk", "this is no book"));
+            Menu("loadBookToolStripMenuItem");
+            Assert.Equal("MyMessageBox", seen.Last());
+            Assert.Null(Game.Book);
 
             OpenBook(BookFile("a.sbk", Opening));
             Assert.Equal(new object[] { "a", 5 }, new object[] { F<ToolStripItem>("bookLabel").Text, Game.Book.BookStates.Count });
@@ -663,6 +672,9 @@ namespace ShogiGUI.Tests
             F<ToolStripMenuItem>("selectBookToolStripMenuItem").DropDownItems[1].PerformClick();
             menu.HideDropDown();
             Assert.Equal(new object[] { "二番目", 5 }, new object[] { F<ToolStripItem>("bookLabel").Text, Game.Book.BookStates.Count });
+            Game.Book.BookStates[0].Comment = "二番目";
+            Menu("saveBookToolStripMenuItem");
+            Assert.Equal("二番目", SBook.Load(Path.Combine(folder, "a.sbk")).BookStates[0].Comment);
         }
 
         [Fact]
@@ -732,6 +744,8 @@ namespace ShogiGUI.Tests
             Fill<BookNewForm>("okButton");
             Menu("newBookToolStripMenuItem");
             Func<int> rootMoves = () => Game.Book.GetBookState(new SPosition())?.Moves.Count ?? 0;
+            // 取り込みの窓は取り込みを終えると自分で閉じる (閉じると取り消しになる)
+            Answer<BookMergeExec>(f => { });
             Answer<BookLoadForm>(f => { Find<NumericUpDown>(f, "minimalGamesNumericUpDown").Value = 1; Press(f, "fileButton"); Press(f); });
             files.Enqueue(WriteFile("1.kifu", Kif("   1 ７六歩(77)")));
             Menu("mergeBookToolStripMenuItem");
@@ -745,6 +759,39 @@ namespace ShogiGUI.Tests
             Clipboard.SetText(Kif("   1 ５六歩(57)"));
             Menu("pasteBookToolStripMenuItem");
             Assert.Equal(3, rootMoves());
+
+            // 読めない行のある sfen: その行だけ飛ばす。棋譜でない貼り付けは定跡を変えない
+            Func<DataObject, DragEventArgs> dropped = data => new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
+            drop = new DataObject(DataFormats.FileDrop, new[] { WriteFile("3.sfen", "position startpos moves 7g7f 7g7f\nposition startpos moves 1g1f\n") });
+            Call("bookControl1_DragDrop", F<BookControl>("bookControl1"), dropped(drop));
+            Assert.Equal(4, rootMoves());
+            int games = Game.Book.GetBookState(new SPosition()).Games;
+            Clipboard.SetText("this is no record");
+            Menu("pasteBookToolStripMenuItem");
+            Assert.Equal(games, Game.Book.GetBookState(new SPosition()).Games);
+
+            // 取り込み中の取消: 窓は取り込みが止まるまで開いていて、定跡は変わらない (先頭のファイルは書くまで読めない FIFO)
+            string fifo = Path.Combine(folder, "4.sfen");
+            Process.Start("mkfifo", fifo).WaitForExit();
+            bool written = false, closedBeforeWritten = false;
+            Answer<BookMergeExec>(f =>
+            {
+                f.FormClosed += (s, e) => closedBeforeWritten = !written;
+                Press(f, "cancelButton");
+                System.Threading.Tasks.Task.Run(() =>
+                {
+                    Thread.Sleep(500);
+                    written = true;
+                    using (var writer = new StreamWriter(new FileStream(fifo, FileMode.Open, FileAccess.Write)))
+                    {
+                        writer.Write("position startpos moves 9g9f\n");
+                    }
+                });
+            });
+            drop = new DataObject(DataFormats.FileDrop, new[] { fifo, WriteFile("5.kifu", Kif("   1 ３六歩(37)")) });
+            Call("bookControl1_DragDrop", F<BookControl>("bookControl1"), dropped(drop));
+            Assert.False(closedBeforeWritten);
+            Assert.Equal(4, rootMoves());
         }
 
         [Fact]
@@ -800,6 +847,9 @@ namespace ShogiGUI.Tests
             list.Items[0].Selected = true;
             Context(list, control, "evalForceToolStripMenuItem");
             Assert.Equal(SBookMoveEvalution.Forced, seven.Evalution);
+            list.Items[1].Selected = true;
+            Context(list, control, "deleteToolStripMenuItem");
+            Assert.Same(seven, Assert.Single(root.Moves));
             Rectangle cell = list.Items[0].SubItems[0].Bounds;
             CallOn(control, "bookListView_MouseClick", list, new MouseEventArgs(MouseButtons.Left, 1, cell.X + 2, cell.Y + 2, 0));
             Assert.Equal("position startpos moves 7g7f", Usi());

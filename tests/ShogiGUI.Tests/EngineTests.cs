@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -105,6 +106,14 @@ namespace ShogiGUI.Tests
             Assert.Equal(plies == 0 ? USICheckMateResult.NOMATE : USICheckMateResult.MATE, cm.CheckMate.Result);
             Assert.Equal(plies, cm.CheckMate.Moves?.Count ?? 0);
             Assert.Equal(first, cm.CheckMate.Moves?.Select(Text).First());
+        }
+
+        [Fact]
+        public void EngineThreadCancelDoesNotWaitOutItsTimeout()
+        {
+            var watch = Stopwatch.StartNew();
+            new EngineThread(engine).Cancel();
+            Assert.InRange(watch.ElapsedMilliseconds, 0, 5000);
         }
 
         [Fact]

@@ -236,6 +236,19 @@ namespace ShogiGUI.Tests
         }
 
         [Fact]
+        public void ThinkingLogWritesItsBestLineOnTheMove()
+        {
+            var notation = new SNotation();
+            Sfen.LoadNotation(notation, "position startpos moves 7g7f 3c3d 2g2f");
+            string file = Path.GetTempFileName();
+            // 読み筋の前に評価値の行がなくてもよい
+            File.WriteAllText(file, "[3]\npv :8h2b+ 3a2b\nbest:8h2b+ 3a2b\n", Encoding.GetEncoding(932));
+            new Tutukana().Load(notation, file);
+            notation.ChangeCurrent(3);
+            Assert.Contains("最善手の変化 ▲２二角成(88) △同　銀(31) ", notation.MoveCurrent.CommentList);
+        }
+
+        [Fact]
         public void MalformedCsaAndSfenThrow()
         {
             Assert.Equal(3, Assert.Throws<NotationException>(() => new Csa().LoadFromString(new SNotation(), "+\n+7776FU\n+3334FU\n")).Line);

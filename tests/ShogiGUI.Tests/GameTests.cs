@@ -221,6 +221,42 @@ namespace ShogiGUI.Tests
         }
 
         [Fact]
+        public void BookMoveAfterAMissedPonderIsTheEnginesOnlyReply()
+        {
+            UseUi();
+            var info = new EngineInfo(Settings.EngineList[0]);
+            info.OptionList.Add(new EngineOption("USI_Ponder", true));
+            var player = new PlayerUSIEngine(PlayerColor.White, info);
+            var replies = new List<PlayerMakeMoveEventArgs>();
+            player.BestMoveEvent += (s, e) => replies.Add(e);
+            Assert.True(player.Init());
+            var line = new SNotation();
+            using (var timer = new GameTimer(null))
+            {
+                timer.SetTime(0, 1, 0, 1);
+                Load("position startpos moves 7g7f");
+                player.TakeTurn(game.Notation, timer);
+                ui.Pump(() => replies.Count == 1);
+                game.Notation.AddMove(new MoveDataEx(replies[0].MoveData));
+                player.GoPonder(game.Notation, timer);
+
+                // Black does not play the predicted reply, and the position after it is in the book
+                Func<string[], string> legal = list => list.First(m => MoveCheck.IsValid(game.Notation.Position, Move(m)) && Move(m).ToSquare != replies[0].Ponder.ToSquare);
+                game.Notation.AddMove(Move(legal(new[] { "9g9f", "1g1f", "2g2f" })));
+                Sfen.LoadNotation(line, Sfen.NotationToString(game.Notation) + " " + legal(new[] { "9c9d", "1c1d", "3c3d" }));
+                var book = new SBook();
+                book.Add(line, new SBookAddOption { Moves = 100 });
+                player.SetBook(book, new BookInfo { Moves = 100 });
+                player.TakeTurn(game.Notation, timer);
+                var watch = Stopwatch.StartNew();
+                ui.Pump(() => watch.ElapsedMilliseconds > 1000);
+            }
+            player.End();
+            Assert.Equal(2, replies.Count);
+            Assert.Equal(line.MoveNodes.Last().ToSquare, replies[1].MoveData.ToSquare);
+        }
+
+        [Fact]
         public void HintGivesTheEnginesMoves()
         {
             Load("position startpos moves 7g7f 3c3d");
@@ -228,6 +264,11 @@ namespace ShogiGUI.Tests
             ui.Pump(() => game.HintInfo.MoveCurrent != null && game.HintInfo.MoveArray[0].Count != 0);
             Assert.True(game.HintInfo.IsEqual(game.Notation.Position.HashKey, game.Notation.Position.MoveLast));
             Assert.Equal(Move("8h2b+"), game.HintInfo.MoveArray[0][0]);
+
+            // another engine for the same hint mode replaces the running one
+            Settings.EngineList.Add(new EngineInfo { Name = "second", Path = EnginePath, Encording = EngineEncording.UTF8 });
+            game.HintStart(1, HintMode.Hint);
+            Assert.Equal("second", game.ThinkInfoMate.EngineName);
         }
 
         [Fact]
@@ -241,16 +282,18 @@ namespace ShogiGUI.Tests
             Assert.Equal(Move("G*5b"), game.ThinkInfoMate.GetThinkInfoItem(1).MoveDataList[0]);
         }
 
-        [Fact]
-        public void KibitzerLooksForAThreatWhenThereIsNoMate()
+        [Theory]
+        [InlineData("w", ThinkInfoCheckMate.THREAT_MATE)]
+        [InlineData("b", ThinkInfoCheckMate.MATE)]
+        public void KibitzerKeepsAMateAndLooksForAThreatWhenThereIsNone(string turn, ThinkInfoCheckMate found)
         {
-            Load("position sfen 4k4/9/4P4/9/9/9/9/9/K8 w G 1");
+            Load("position sfen 4k4/9/4P4/9/9/9/9/9/K8 " + turn + " G 1");
             var kibitzer = new Kibitzer(0, "stand-in", Settings.EngineList[0]) { Threatmate = true };
             kibitzer.Connect();
             kibitzer.Start(game.Notation, 10, true);
             ui.Pump(() => kibitzer.ThinkInfo.CheckMate != ThinkInfoCheckMate.NONE);
             kibitzer.Disconnect();
-            Assert.Equal(ThinkInfoCheckMate.THREAT_MATE, kibitzer.ThinkInfo.CheckMate);
+            Assert.Equal(found, kibitzer.ThinkInfo.CheckMate);
         }
 
         [Theory]
