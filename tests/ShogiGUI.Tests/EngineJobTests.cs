@@ -752,8 +752,9 @@ namespace ShogiGUI.Tests
             Assert.Equal(1, rootMoves());
 
             Fill<BookLoadForm>("okButton");
-            var drop = new DataObject(DataFormats.FileDrop, new[] { WriteFile("2.kifu", Kif("   1 ２六歩(27)")) });
-            Call("bookControl1_DragDrop", F<BookControl>("bookControl1"), new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            Action<string[]> drop = files => Call("bookControl1_DragDrop", F<BookControl>("bookControl1"),
+                new DragEventArgs(new DataObject(DataFormats.FileDrop, files), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            drop(new[] { WriteFile("2.kifu", Kif("   1 ２六歩(27)")) });
             Assert.Equal(2, rootMoves());
 
             Clipboard.SetText(Kif("   1 ５六歩(57)"));
@@ -761,9 +762,7 @@ namespace ShogiGUI.Tests
             Assert.Equal(3, rootMoves());
 
             // 読めない行のある sfen: その行だけ飛ばす。棋譜でない貼り付けは定跡を変えない
-            Func<DataObject, DragEventArgs> dropped = data => new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy);
-            drop = new DataObject(DataFormats.FileDrop, new[] { WriteFile("3.sfen", "position startpos moves 7g7f 7g7f\nposition startpos moves 1g1f\n") });
-            Call("bookControl1_DragDrop", F<BookControl>("bookControl1"), dropped(drop));
+            drop(new[] { WriteFile("3.sfen", "position startpos moves 7g7f 7g7f\nposition startpos moves 1g1f\n") });
             Assert.Equal(4, rootMoves());
             int games = Game.Book.GetBookState(new SPosition()).Games;
             Clipboard.SetText("this is no record");
@@ -788,8 +787,7 @@ namespace ShogiGUI.Tests
                     }
                 });
             });
-            drop = new DataObject(DataFormats.FileDrop, new[] { fifo, WriteFile("5.kifu", Kif("   1 ３六歩(37)")) });
-            Call("bookControl1_DragDrop", F<BookControl>("bookControl1"), dropped(drop));
+            drop(new[] { fifo, WriteFile("5.kifu", Kif("   1 ３六歩(37)")) });
             Assert.False(closedBeforeWritten);
             Assert.Equal(4, rootMoves());
         }
