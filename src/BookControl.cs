@@ -922,7 +922,6 @@ namespace ShogiGUI
                 }
             }
             this.book.DeleteMove(this.bookState, move);
-            var lvi = bookListView.Items[idx];
             bookListView.Items.RemoveAt(idx);
             this.OnBookChanged(new BookEventArgs());
         }
