@@ -306,8 +306,8 @@ namespace ShogiGUI
                 }
                 else
                 {
-                    var rateB = ((decimal)this.bookState.WonBlack * 100) / ((decimal)this.bookState.Games);
-                    var rateW = ((decimal)this.bookState.WonWhite * 100) / ((decimal)this.bookState.Games);
+                    var rateB = ((decimal)this.bookState.WonBlack * 100) / this.bookState.Games;
+                    var rateW = ((decimal)this.bookState.WonWhite * 100) / this.bookState.Games;
                     this.gamesLabel.Text = this.bookState.Games.ToString("#,0");
                     this.blackWinLabel.Text = string.Format("{0:#,0}({1:0.00}%)", this.bookState.WonBlack, rateB);
                     this.whiteWinLabel.Text = string.Format("{0:#,0}({1:0.00}%)", this.bookState.WonWhite, rateW);

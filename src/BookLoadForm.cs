@@ -67,7 +67,7 @@ namespace ShogiGUI
 		private void LoadSettings()
 		{
 			try {
-				this.numberNumericUpDown.Value = (decimal)(Settings.AppSettings.BookAddNum);
+				this.numberNumericUpDown.Value = Settings.AppSettings.BookAddNum;
 			}
 			catch {
 				this.numberNumericUpDown.Value = 30;
@@ -82,7 +82,7 @@ namespace ShogiGUI
 				this.addRadioButton.Checked = true;
 			}
 			try {
-				this.minimalGamesNumericUpDown.Value = (decimal)(Settings.AppSettings.BookGameNum);
+				this.minimalGamesNumericUpDown.Value = Settings.AppSettings.BookGameNum;
 			}
 			catch {
 				this.minimalGamesNumericUpDown.Value = 4;
