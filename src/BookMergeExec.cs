@@ -70,20 +70,20 @@ namespace ShogiGUI
 
 		private void backgroundWorker1_DoWork(object sender, DoWorkEventArgs e) {
 			BackgroundWorker bg = (BackgroundWorker)sender;
-			SBook book2 = new SBook();
-			int ss = 0;
+			SBook addedBook = new SBook();
+			int filesDone = 0;
 			WorkerParam param = (WorkerParam)e.Argument;
 			foreach (string fname in param.Files) {
 				if (bg.CancellationPending) {
 					e.Cancel = true;
 					break;
 				}
-				bg.ReportProgress(ss * 100 / this.files.Length, fname);
+				bg.ReportProgress(filesDone * 100 / this.files.Length, fname);
 				string ext = Path.GetExtension(fname).ToLower();
 				if (ext == ".sbk") {
 					try {
-						SBook book3 = SBook.Load(fname);
-						book2.Merge(book3, param.Option);
+						SBook fileBook = SBook.Load(fname);
+						addedBook.Merge(fileBook, param.Option);
 					}
 					catch {
 						// 開けないファイルは無視して次のファイルに進む
@@ -99,14 +99,14 @@ namespace ShogiGUI
 								if (line.StartsWith("sfen") || line.StartsWith("startpos") || line.StartsWith("position")) {
 									try {
 										ShogiLib.Sfen.LoadNotation(notation, line);
-										book2.Add(notation, param.Option);
+										addedBook.Add(notation, param.Option);
 									}
 									catch (Exception ex) {
 										// 読めない行は飛ばして次の行に進む
 										AppDebug.Log.Error(string.Format("{0}:{1}: {2}", fname, lineno, ex.Message));
 									}
 								}
-								bg.ReportProgress(ss * 100 / this.files.Length, string.Format("{0}:{1}", lineno, fname));
+								bg.ReportProgress(filesDone * 100 / this.files.Length, string.Format("{0}:{1}", lineno, fname));
 								lineno++;
 								if (bg.CancellationPending) {
 									e.Cancel = true;
@@ -140,15 +140,15 @@ namespace ShogiGUI
 						AppDebug.Log.Error(ex.Message);
 					}
 					finally {
-						book2.Add(notation, param.Option);
+						addedBook.Add(notation, param.Option);
 					}
 				}
-				ss++;
-				bg.ReportProgress(ss * 100 / this.files.Length);
+				filesDone++;
+				bg.ReportProgress(filesDone * 100 / this.files.Length);
 			}
 			if (!e.Cancel) {
-				book2.DeleteMinimalGames(param.Option.MinimalGames);
-				param.Book.Merge(book2, param.Option);
+				addedBook.DeleteMinimalGames(param.Option.MinimalGames);
+				param.Book.Merge(addedBook, param.Option);
 			}
 			bg.ReportProgress(100);
 		}
