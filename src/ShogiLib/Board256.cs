@@ -38,7 +38,7 @@ namespace ShogiLib
 
             int c;
             c = pos.SearchPiece(Piece.BOU);
-            if (c == 81)
+            if (c == Square.SquareNum)
             {
                 stream.Write(2, 0);
             }
@@ -47,7 +47,7 @@ namespace ShogiLib
                 stream.Write(7, (uint)(((c % 32) << 2) + (c / 32 + 1)));
             }
             c = pos.SearchPiece(Piece.WOU);
-            if (c == 81)
+            if (c == Square.SquareNum)
             {
                 stream.Write(2, 0);
             }
@@ -64,7 +64,7 @@ namespace ShogiLib
                     stream.Write(code.Bits, code.Code);
                 }
             }
-            for (int i = 1; i <= 7; ++i)
+            for (int i = (int)PieceType.FU; i <= (int)PieceType.HI; ++i)
             {
                 if (pos.BlackHand[i] != 0)
                 {
@@ -76,7 +76,7 @@ namespace ShogiLib
                     }
                 }
             }
-            for (int i = 1; i <= 7; ++i)
+            for (int i = (int)PieceType.FU; i <= (int)PieceType.HI; ++i)
             {
                 if (pos.WhiteHand[i] != 0)
                 {
@@ -119,7 +119,7 @@ namespace ShogiLib
             }
 
             HaffmanCode tmpCode = new HaffmanCode(0, 0);
-            for (int i = 0; i < 81; ++i)
+            for (int i = 0; i < Square.SquareNum; ++i)
             {
                 if (pos.GetPiece(i) == Piece.NONE)
                 {
