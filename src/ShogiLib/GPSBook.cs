@@ -41,9 +41,8 @@ namespace ShogiLib {
 
         private SBookState MakeSBook(SBook book, HashKey hashkey,  int stateIndex, int depth, SPosition pos) {
             // 局面集合に含まれていたら、データを戻す
-            HashKey key = hashkey;
-            if(book.Books.ContainsKey(key)) {
-                return book.Books[key];
+            if(book.Books.ContainsKey(hashkey)) {
+                return book.Books[hashkey];
             }
 
             // 新規に局面を作る
@@ -95,13 +94,11 @@ namespace ShogiLib {
                 if(sstate.GetMove(bookMove) == null) {
                     sstate.AddMove(bookMove);
                 }
-                SBookState ss;
 
                 // 次の局面へ進めて再帰する
                 HashKey nextKey = hashkey;
                 nextKey.Move(move.To, move.From, move.Piece, move.MoveType, move.CapturePiece);
-                ss = MakeSBook(book, nextKey, move.StateIndex, depth + 1, pos);
-                bookMove.NextState = ss;
+                bookMove.NextState = MakeSBook(book, nextKey, move.StateIndex, depth + 1, pos);
             }
             return sstate;
         }
