@@ -122,10 +122,10 @@ namespace ShogiLib {
         }
 
         private void ReadHeader(BinaryReader br, GPSBookHeader header) {
-            this.header.Version = ReadInt32(br);
-            this.header.NumberOfStates = ReadInt32(br);
-            this.header.NumberOfMoves = ReadInt32(br);
-            this.header.StartState = ReadInt32(br);
+            header.Version = ReadInt32(br);
+            header.NumberOfStates = ReadInt32(br);
+            header.NumberOfMoves = ReadInt32(br);
+            header.StartState = ReadInt32(br);
         }
 
         private void ReadState(out GPSBookState state, int index) {
