@@ -81,7 +81,7 @@ namespace ShogiLib {
         private string ParseMoves(SNotation notation, string line) {
             // 指し手の移動
             string[] moveList = line.Split(' ');
-            string book = string.Empty;
+            string pv = string.Empty;
 
             foreach(var str in moveList) {
                 if(str.Length < 4) {
@@ -89,14 +89,14 @@ namespace ShogiLib {
                 }
                 MoveData mov;
                 mov = ParseMove(notation.Position, str);
-                book += (mov.Turn == PlayerColor.Black) ? "▲" : "△";
-                book += Kifu.GetMoveString(mov);
-                book += " ";
+                pv += (mov.Turn == PlayerColor.Black) ? "▲" : "△";
+                pv += Kifu.GetMoveString(mov);
+                pv += " ";
                 if(mov.MoveType.IsMove() && moveList.Length >= 2) {
                     notation.AddMove(new MoveDataEx(mov));
                 }
             }
-            return book;
+            return pv;
         }
 
         /// <summary>
