@@ -52,7 +52,7 @@ namespace ShogiLib
             Func<List<int>, MoveAction> horizontal = group =>
             {
                 int kind = (int)piece & 15;
-                if (kind != 14 && kind != 15 && from % 9 == to % 9 && forward(from) > 0)
+                if (kind != (int)Piece.BUM && kind != (int)Piece.BRY && from % 9 == to % 9 && forward(from) > 0)
                 {
                     return MoveAction.Straight;
                 }

@@ -124,7 +124,7 @@ namespace ShogiLib
             }
             int rank = piece.ColorOf() == PlayerColor.White ? 8 - toSquare / 9 : toSquare / 9;
             int kind = (int)piece & 15;
-            return ((kind == 1 || kind == 2) && rank == 0) || (kind == 3 && rank <= 1);
+            return ((kind == (int)Piece.BFU || kind == (int)Piece.BKY) && rank == 0) || (kind == (int)Piece.BKE && rank <= 1);
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace ShogiLib
         private static bool CanPromote(Piece piece, int from, int to)
         {
             int kind = (int)piece & 15;
-            return kind >= 1 && kind <= 7 && kind != 5 && (InZone(from, piece.ColorOf()) || InZone(to, piece.ColorOf()));
+            return kind >= (int)Piece.BFU && kind <= (int)Piece.BHI && kind != (int)Piece.BKI && (InZone(from, piece.ColorOf()) || InZone(to, piece.ColorOf()));
         }
 
         private static bool InZone(int square, PlayerColor color)
@@ -156,7 +156,7 @@ namespace ShogiLib
             bool white = (piece & Piece.WhiteFlag) != 0;
             int dx = white ? -df : df, dy = white ? dr : -dr;
             int kind = (int)piece & 15;
-            if (kind == 3)
+            if (kind == (int)Piece.BKE)
             {
                 return (dx == 1 || dx == -1) && dy == 2;
             }
