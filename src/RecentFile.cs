@@ -1,5 +1,5 @@
 /*
- * Form1.4.cs has `using ShogiGUI.RecentFile;` but uses no type from it: the namespace only has to exist.
+ * Form1.WebImportAndAutoSave.cs has `using ShogiGUI.RecentFile;` but uses no type from it: the namespace only has to exist.
  */
 namespace ShogiGUI.RecentFile
 {
