@@ -13,14 +13,14 @@ namespace ShogiGUI.Tests
     /// <summary>
     /// 検索、Web取り込み、ユーザー名、しおり、定跡の登録・情報のダイアログ
     /// </summary>
-    public class Dialog12Tests : IDisposable
+    public class RecordAndBookDialogTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "ShogiGUI.Tests." + Guid.NewGuid().ToString("N"));
         private readonly string savedFolder = Settings.SettingsFolder;
         private readonly AppSettings savedApp = Settings.AppSettings;
         private readonly List<BookInfo> savedBooks = Settings.BookList;
 
-        public Dialog12Tests()
+        public RecordAndBookDialogTests()
         {
             Settings.SettingsFolder = folder;
             Settings.AppSettings = new AppSettings();
