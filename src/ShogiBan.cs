@@ -1658,18 +1658,17 @@ namespace ShogiGUI
 
         private void InvalidateArrow(List<MoveData> moves, int max, int penwidth)
         {
-            int max2 = max;
             if (moves.Count == 0)
             {
                 return;
             }
 
-            if (max2 > moves.Count)
+            if (max > moves.Count)
             {
-                max2 = moves.Count;
+                max = moves.Count;
             }
 
-            for (int i = 0; i < max2; i++)
+            for (int i = 0; i < max; i++)
             {
                 float scale = penwidth / 3.0f;
 
@@ -2422,7 +2421,7 @@ namespace ShogiGUI
                             }
                             else
                             {
-                                pen.Width = 6f * scale * (float)weight / 10000f;
+                                pen.Width = 6f * scale * weight / 10000f;
                             }
 
                             Point from;
@@ -2578,21 +2577,20 @@ namespace ShogiGUI
         /// <param name="max">最大描画数</param>
         private void DrawHintArrow(Graphics g, List<MoveData> moves, int max, Color color, int penwidth)
         {
-            int max2 = max;
             if (moves.Count == 0)
             {
                 return;
             }
 
-            if (max2 > moves.Count)
+            if (max > moves.Count)
             {
-                max2 = moves.Count;
+                max = moves.Count;
             }
 
             using (Pen pen = new Pen(Color.FromArgb(color.R / 2, color.G / 2, color.B / 2), 1))
             using (Brush brush = new SolidBrush(Color.FromArgb(HilightFromSquare, color)))
             {
-                for (int i = 0; i < max2; i++)
+                for (int i = 0; i < max; i++)
                 {
                     float scale = penwidth / 3.0f;
 
@@ -2672,10 +2670,9 @@ namespace ShogiGUI
 
         private void DrawHintNumber(Graphics g, List<MoveData> moves, int max, int number)
         {
-            int max2 = max;
-            if (max2 > moves.Count)
+            if (max > moves.Count)
             {
-                max2 = moves.Count;
+                max = moves.Count;
             }
 
             using (var font = GetWeightFont(g))
@@ -2687,7 +2684,7 @@ namespace ShogiGUI
                     {
                         format.Alignment = StringAlignment.Center;
                         format.LineAlignment = StringAlignment.Center;
-                        for (int i = 0; i < max2; i++)
+                        for (int i = 0; i < max; i++)
                         {
                             MoveData move = moves[i];
                             if (!move.MoveType.IsMove())
