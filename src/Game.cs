@@ -1858,8 +1858,6 @@ namespace ShogiGUI
 
 		private void PlayerUSIEngineAnalyzer_InformationReceived(object sender, USIEngineInformationRecievedEventArgs e)
 		{
-			PlayerUSIEngine engine = (PlayerUSIEngine)sender;
-
 			if (this.thinkInfoAnalyzer.Position != null)
 			{
 				if (!this.Notation.Position.HashKey.Equals(this.thinkInfoAnalyzer.Position.HashKey))
@@ -1876,8 +1874,6 @@ namespace ShogiGUI
 
 		private void Analyzer_CheckMateReceived(object sender, USIEngineCheckMateRecievedEventArgs e)
 		{
-			PlayerUSIEngine engine = (PlayerUSIEngine)sender;
-
 			this.thinkInfoAnalyzer.AddCheckMate(e.CheckMate, notation.Position, notation.MoveCurrent);
 			if (Settings.CheckmateSettings.CommentInsert)
 			{

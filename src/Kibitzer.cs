@@ -417,7 +417,6 @@ namespace ShogiGUI
         // 思考情報が来たとき
         private void analyzer_InformationReceived(object sender, USIEngineInformationRecievedEventArgs e)
         {
-            var usiEngine = (PlayerUSIEngine)sender;
             // When the stored info belongs to a position other than the one last sent, it is
             // cleared so that lines from two positions never mix.
             if (thinkInfo.Position != null)
@@ -468,7 +467,6 @@ namespace ShogiGUI
         // USIエンジンが指し手を返したとき。
         private void analyzer_BestMove(object sender, PlayerMakeMoveEventArgs e)
         {
-            var usiEngine = (PlayerUSIEngine)sender;
             if (thinkInfo.Position != null)
             {
                 if (!notation.Position.HashKey.Equals(thinkInfo.Position.HashKey))
