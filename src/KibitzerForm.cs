@@ -343,7 +343,7 @@ namespace ShogiGUI
             {
                 kibitzer.Stop();
 
-                    EngineSetupForm f = new EngineSetupForm((PlayerUSIEngine)kibitzer.Analyzer, kibitzer.EngineNo);
+                    EngineSetupForm f = new EngineSetupForm(kibitzer.Analyzer, kibitzer.EngineNo);
                     f.ShowDialog(this);
 
                     UpdateInfo();
