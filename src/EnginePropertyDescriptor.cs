@@ -192,10 +192,10 @@ namespace ShogiGUI
 
         public override bool CanResetValue(object component)
         {
-            bool flag = true;
+            bool canReset = true;
             if (engineOption.DefaultValue != null && engineOption.DefaultValue.Equals(engineSettings[this.key]))
-                flag = false;
-            return flag;
+                canReset = false;
+            return canReset;
         }
 
         public override void ResetValue(object component)
@@ -206,28 +206,28 @@ namespace ShogiGUI
 
         public override bool ShouldSerializeValue(object component)
         {
-            bool flag = true;
+            bool shouldSerialize = true;
             switch (engineOption.Type)
             {
                 case USIOptionType.CHECK:
                 case USIOptionType.SPIN:
                     if (engineOption.DefaultValue != null && engineOption.DefaultValue.Equals(engineSettings[this.key]))
-                        flag = false;
+                        shouldSerialize = false;
                     break;
                 case USIOptionType.COMBO:
                     if (engineOption.DefaultValue != null && engineOption.DefaultValue.Equals(engineSettings[this.key]))
-                        flag = false;
+                        shouldSerialize = false;
                     break;
                 case USIOptionType.STRING:
                     if (engineOption.DefaultValue != null && engineOption.DefaultValue.Equals(engineSettings[this.key]))
-                        flag = false;
+                        shouldSerialize = false;
                    break;
                 case USIOptionType.FILENAME:
                     if (engineOption.DefaultValue != null && engineOption.DefaultValue.Equals(engineSettings[this.key]))
-                        flag = false;
+                        shouldSerialize = false;
                     break;
             }
-            return flag;
+            return shouldSerialize;
         }
 
         public string[] GetComboStrings()
