@@ -22,10 +22,10 @@ namespace ShogiGUI
             EventId = eventId;
         }
 
-        public GameEventArgs(GameEventId eventId, bool flag)
+        public GameEventArgs(GameEventId eventId, bool moveDelay)
         {
             EventId = eventId;
-            MoveDelay = flag;
+            MoveDelay = moveDelay;
         }
     }
 
