@@ -673,9 +673,9 @@ namespace ShogiGUI
             // Ticks are 100 ns, so dividing by 10000 gives milliseconds; e.g. 25,000,000 ticks is
             // 2500 ms. While thinking the time is measured up to now, otherwise up to stopTime.
             if (this.think) {
-                return (System.DateTime.Now.Ticks - this.startTime) / 10000;
+                return (System.DateTime.Now.Ticks - this.startTime) / TimeSpan.TicksPerMillisecond;
             } else {
-                return (stopTime - this.startTime) / 10000;
+                return (stopTime - this.startTime) / TimeSpan.TicksPerMillisecond;
             }             
         }
 
