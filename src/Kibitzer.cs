@@ -69,7 +69,7 @@ namespace ShogiGUI
         private bool ownbookChange;
         private bool multipvChange;
         /// <summary>
-        /// The time passed to ThreatMate; nothing shown here changes it from 1.
+        /// The time passed to ThreatMate; nothing changes it from 1.
         /// </summary>
         private int tmateTime = 1;
         private int multiPv = 1;
