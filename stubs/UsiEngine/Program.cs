@@ -1,5 +1,5 @@
-// A stand-in USI engine for running the program's engine jobs here (no real engine can be had on this
-// machine). It reads USI commands on stdin and answers on stdout (UTF-8). Its moves come from the position
+// A stand-in USI engine for trying the program's engine features without a real engine. It reads USI
+// commands on stdin and answers on stdout (UTF-8). Its moves come from the position
 // it was sent, through the project's own ShogiLib (Sfen, SPosition, MoveCheck): a move that mates, else the
 // move that leaves the most material, else the first legal move in square order; `go mate` finds mates in
 // one and in three.
