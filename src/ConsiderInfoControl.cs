@@ -271,7 +271,7 @@ namespace ShogiGUI
             }
 
             //マーク位置を保存, インデックスが先頭の項目は検討エンジンの数だけ追加されるためリストを分ける
-            List<SortedList<int, MarkItem>> markizes = this.GetMarkLists();
+            List<SortedList<int, MarkItem>> markLists = this.GetMarkLists();
 
 
             this.thinkInfoListView.Items.Clear();
@@ -284,7 +284,7 @@ namespace ShogiGUI
                     this.AddHeader(idx, item.Value, item.Value.ThinkInfo);
                 }
 
-                this.AddInfo(item.Value.ThinkInfo, markizes[idx]);
+                this.AddInfo(item.Value.ThinkInfo, markLists[idx]);
 
                 ++idx;
             }
@@ -342,17 +342,17 @@ namespace ShogiGUI
         List<SortedList<int, MarkItem>> GetMarkLists()
         {
             //マーク位置を保存, インデックスが先頭の項目は検討エンジンの数だけ追加されるためリストを分ける
-            var markizes = new List<SortedList<int, MarkItem>>();
+            var markLists = new List<SortedList<int, MarkItem>>();
             foreach (var item in considerInfo) {
-                markizes.Add(new SortedList<int, MarkItem>());
+                markLists.Add(new SortedList<int, MarkItem>());
             }
-            SortedList<int, MarkItem> markList = markizes[0];
+            SortedList<int, MarkItem> markList = markLists[0];
 
             for (int i = 0; i < thinkInfoListView.Items.Count; i++) {
                 var item = thinkInfoListView.Items[i];
                 if(item.Tag != null) {
                     if(item.Tag.GetType() == typeof(int)) {
-                        markList = markizes[(int)item.Tag];
+                        markList = markLists[(int)item.Tag];
                     }  else {
                         MarkItem tag = (MarkItem)thinkInfoListView.Items[i].Tag;
                         if (!markList.ContainsKey(tag.Item.MultiPv)) {
@@ -361,7 +361,7 @@ namespace ShogiGUI
                     }
                 }
             }
-            return markizes;
+            return markLists;
         }
 
         void AddInfo(ThinkInfo info, SortedList<int, MarkItem> marklist)
