@@ -481,33 +481,33 @@ namespace ShogiGUI
         {
             List<string> list = new List<string>();
 
-            foreach (ListViewItem py in listView1.SelectedItems)
+            foreach (ListViewItem row in listView1.SelectedItems)
             {
                 string str = string.Empty;
 
-                if (!string.IsNullOrEmpty(py.SubItems[0].Text))
+                if (!string.IsNullOrEmpty(row.SubItems[0].Text))
                 {
-                    str += "候補" + py.SubItems[0].Text + " ";
+                    str += "候補" + row.SubItems[0].Text + " ";
                 }
-                if (!string.IsNullOrEmpty(py.SubItems[1].Text))
+                if (!string.IsNullOrEmpty(row.SubItems[1].Text))
                 {
-                    str += "時間 " + py.SubItems[1].Text;
+                    str += "時間 " + row.SubItems[1].Text;
                 }
-                if (!string.IsNullOrEmpty(py.SubItems[2].Text))
+                if (!string.IsNullOrEmpty(row.SubItems[2].Text))
                 {
-                    str += " 深さ " + py.SubItems[2].Text;
+                    str += " 深さ " + row.SubItems[2].Text;
                 }
-                if (!string.IsNullOrEmpty(py.SubItems[3].Text))
+                if (!string.IsNullOrEmpty(row.SubItems[3].Text))
                 {
-                    str += " ノード数 " + py.SubItems[3].Text;
+                    str += " ノード数 " + row.SubItems[3].Text;
                 }
-                if (!string.IsNullOrEmpty(py.SubItems[4].Text))
+                if (!string.IsNullOrEmpty(row.SubItems[4].Text))
                 {
-                    str += " 評価値 " + py.SubItems[4].Text;
+                    str += " 評価値 " + row.SubItems[4].Text;
                 }
-                if (!string.IsNullOrEmpty(py.SubItems[5].Text))
+                if (!string.IsNullOrEmpty(row.SubItems[5].Text))
                 {
-                    str += " 読み筋 " + py.SubItems[5].Text;
+                    str += " 読み筋 " + row.SubItems[5].Text;
                 }
 
                 list.Add(str);
