@@ -342,7 +342,7 @@ namespace ShogiGUI
             {
                 list_view_item.BackColor = Color.LightBlue;
             }
-            else if (info.MoveData.Turn == 0 && info.Number != 0)
+            else if (info.MoveData.Turn == PlayerColor.Black && info.Number != 0)
             {
                 list_view_item.BackColor = Color.FromArgb(216, 216, 224);
             }
@@ -357,7 +357,7 @@ namespace ShogiGUI
             foreach (ListViewItem item in listView1.Items)
             {
                 AnalyzeInfo info = (AnalyzeInfo)item.Tag;
-                if (info.MoveData.Turn == 0 && info.Number != 0)
+                if (info.MoveData.Turn == PlayerColor.Black && info.Number != 0)
                 {
                     item.BackColor = Color.FromArgb(216, 216, 224);
                 }
@@ -419,7 +419,7 @@ namespace ShogiGUI
             else
             {
                 text = String.Format(
-                    "{0,3} {1}{2}", info.Number, info.MoveData.Turn == 0 ? '▲' : '△',
+                    "{0,3} {1}{2}", info.Number, info.MoveData.Turn == PlayerColor.Black ? '▲' : '△',
                     MoveStringExtention.ToString((MoveDataEx)info.MoveData, Settings.AppSettings.MoveStyle, Settings.AppSettings.RankStyle));
             }
 
@@ -428,7 +428,7 @@ namespace ShogiGUI
             {
                 item.BackColor = Color.LightBlue;
             }
-            else if (info.MoveData.Turn == 0 && info.Number != 0)
+            else if (info.MoveData.Turn == PlayerColor.Black && info.Number != 0)
             {
                 item.BackColor = Color.FromArgb(216, 216, 224);
             }
@@ -514,7 +514,7 @@ namespace ShogiGUI
                 else if (think_info.Message != null)
                 {
                     text = Kifu.GetFirstMove(think_info.Message);
-                    if (info.MoveData.Piece != 0 && Kifu.GetPlayerColor(text) == info.MoveData.Turn)
+                    if (info.MoveData.Piece != Piece.NoPiece && Kifu.GetPlayerColor(text) == info.MoveData.Turn)
                     {
                         item.SubItems.Add(text);
                         found = true;
