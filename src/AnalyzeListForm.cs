@@ -420,7 +420,7 @@ namespace ShogiGUI
             {
                 text = String.Format(
                     "{0,3} {1}{2}", info.Number, info.MoveData.Turn == PlayerColor.Black ? '▲' : '△',
-                    MoveStringExtention.ToString((MoveDataEx)info.MoveData, Settings.AppSettings.MoveStyle, Settings.AppSettings.RankStyle));
+                    MoveStringExtention.ToString(info.MoveData, Settings.AppSettings.MoveStyle, Settings.AppSettings.RankStyle));
             }
 
             ListViewItem item = new ListViewItem(text);

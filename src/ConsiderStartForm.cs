@@ -81,9 +81,9 @@ namespace ShogiGUI
 			}
 			// Each stored value must lie within its control's Minimum and Maximum, or the
 			// assignment throws. The time range is 1 to 99999.
-			timeEdit.Value = (decimal)Settings.ConsiderSettings.Time;
-			nodesNumericUpDown.Value = (decimal)Settings.ConsiderSettings.Nodes;
-			depthNumericUpDown.Value = (decimal)Settings.ConsiderSettings.Depth;
+			timeEdit.Value = Settings.ConsiderSettings.Time;
+			nodesNumericUpDown.Value = Settings.ConsiderSettings.Nodes;
+			depthNumericUpDown.Value = Settings.ConsiderSettings.Depth;
 			ownBookCheckBox.Checked = Settings.ConsiderSettings.OwnBook;
 			// Setting engineCombo.SelectedIndex above already fired
 			// engineCombo_SelectedIndexChanged, which rebuilt the list with its old selection.

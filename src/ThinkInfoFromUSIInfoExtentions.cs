@@ -414,7 +414,7 @@ namespace ShogiGUI
                     m.MoveType = MoveType.DropFlag;
                     m.ToSquare = Square.Make(Square.ToFile(move.ToSuji), Square.ToRank(move.ToDan));
                     m.Piece = (Piece)((byte)move.Piece | (byte)PieceExtensions.PieceFlagFromColor(position.Turn));
-                    m.Action = ((MoveData)m).GetAction(position);
+                    m.Action = m.GetAction(position);
                     break;
                 case USIMoveType.MOVE:
                 case USIMoveType.PROMOTION_FLAG:
@@ -439,7 +439,7 @@ namespace ShogiGUI
                     {
                         m.MoveType |= MoveType.Unpromotion;
                     }
-                    m.Action = ((MoveData)m).GetAction(position);
+                    m.Action = m.GetAction(position);
                     break;
                 case USIMoveType.Repetation:
                     m.MoveType = MoveType.Repetition;
