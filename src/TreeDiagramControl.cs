@@ -16,11 +16,11 @@ namespace ShogiGUI
         const int SquareDefaultHeight = 20;
         const int InfoDefaultOfs = 4;
         const int MaxLevelTable = 1000;
-        int itemWidth = 90;
-        int itemHeight = 30;
-        int squareWidth = 70;
-        int squareHeight = 20;
-        int infoOfs = 4;
+        int itemWidth = ItemDefaultWidth;
+        int itemHeight = ItemDefaultHeight;
+        int squareWidth = SquareDefaultWidth;
+        int squareHeight = SquareDefaultHeight;
+        int infoOfs = InfoDefaultOfs;
         float lastScale = 1.0f;
 
         public enum DisplayStyle {
