@@ -296,13 +296,13 @@ namespace ShogiGUI {
 
                           switch (moveEval) {
                             case MoveEval.Bad:
-                              DrawDot(gr, Brushes.Orange, x - 3, y - 3, 7, 7, scale, move.Turn);
+                              DrawDot(gr, Brushes.Orange, x - 3, y - 3, DotSize, DotSize, scale, move.Turn);
                               break;
                             case MoveEval.Blunder:
-                              DrawDot(gr, Brushes.Red, x - 3, y - 3, 7, 7, scale, move.Turn);
+                              DrawDot(gr, Brushes.Red, x - 3, y - 3, DotSize, DotSize, scale, move.Turn);
                               break;
                             case MoveEval.Best:
-                              DrawDot(gr, Brushes.Green, x - 3, y - 3, 7, 7, scale, move.Turn);
+                              DrawDot(gr, Brushes.Green, x - 3, y - 3, DotSize, DotSize, scale, move.Turn);
                               break;
                             default:
                               break;
