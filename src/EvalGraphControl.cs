@@ -137,9 +137,6 @@ namespace ShogiGUI {
     }
 
     private void EvalGraphControl_Paint(object sender, PaintEventArgs e) {
-      var now = DateTime.Now;
-      var ticks = now.Ticks;
-
       var gr = e.Graphics;
       var scale = lastScale = gr.DpiX/96;
 
@@ -162,8 +159,7 @@ namespace ShogiGUI {
       TextRenderer.DrawText(e.Graphics, Resources.WhiteAdvantage_Text, Font, new Point(0, (int)(GraphHeight * scale)), Color.Black,
         TextFormatFlags.Bottom);
 
-      var flags2 = TextFormatFlags.VerticalCenter;
-      flags2 = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter;
+      var flags2 = TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter;
       for (int x = startNum+10, w = GraphCenterY; w < Width; x += 10, w += GraphStepWidth * 10) {
         TextRenderer.DrawText(e.Graphics, x.ToString(), Font,
           new Rectangle((int)((w-50)*scale), (int)(40*scale), (int)(100*scale), (int)(100*scale)), Color.Black, flags2);
