@@ -150,8 +150,8 @@ namespace ShogiGUI {
           TextRenderer.DrawText(e.Graphics, m.ToString(), Font, new Point(0, (int)(y*scale)), Color.Black, flags);
         }
       }
-      gr.DrawLine(Pens.Gray, 0 * scale, 1 * GraphCenterY * scale, (float)Width, 1 * GraphCenterY * scale);
-      gr.DrawLine(Pens.Gray,  1 * GraphStartX * scale, 0*scale , 1 * GraphStartX * scale, GraphHeight*scale);
+      gr.DrawLine(Pens.Gray, 0, GraphCenterY * scale, Width, GraphCenterY * scale);
+      gr.DrawLine(Pens.Gray,  GraphStartX * scale, 0, GraphStartX * scale, GraphHeight*scale);
       for (int x = GraphCenterY; x < Width; x += GraphStepWidth * 10) {
         gr.DrawLine(Pens.Gray, x * scale, (GraphCenterY - 4) * scale, x * scale, (GraphCenterY + 4) * scale);
       }
