@@ -211,8 +211,7 @@ namespace ShogiGUI
             {
                 if (HasEval())
                 {
-                    int val = Eval;
-                    ret += string.Format(" {1} {0}", val, Resources.Value_Text);
+                    ret += string.Format(" {1} {0}", Eval, Resources.Value_Text);
                     if (ScoreFlag == ThinkInfoScoreFlag.FAIL_HIGH)
                     {
                         ret += "↑";

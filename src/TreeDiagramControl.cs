@@ -614,8 +614,7 @@ namespace ShogiGUI
 
         private void SetScrollBarValueClamped(ScrollBar scrollBar, int value)
         {
-            int val = Math.Max(scrollBar.Minimum, Math.Min(value, GetScrollBarMaxValue(scrollBar)));
-            scrollBar.Value = val;
+            scrollBar.Value = Math.Max(scrollBar.Minimum, Math.Min(value, GetScrollBarMaxValue(scrollBar)));
         }
 
         private void TreeDiagramControl_MouseDown(object sender, MouseEventArgs e)
