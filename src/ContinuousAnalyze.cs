@@ -123,9 +123,9 @@ namespace ShogiGUI
 
             try
             {
-                string cextension = System.IO.Path.GetExtension(filename).ToLower();
+                string extension = System.IO.Path.GetExtension(filename).ToLower();
 
-                if (cextension.ToLower() == ".csa")
+                if (extension.ToLower() == ".csa")
                 {
                     ShogiLib.Csa csa = new ShogiLib.Csa();
                     csa.Load(game.Notation, filename);
@@ -133,7 +133,7 @@ namespace ShogiGUI
                 else
                 {
                     var kifu = new ShogiLib.Kifu(false);
-                    if (cextension.Length > 0 && cextension[cextension.Length - 1] == 'u')
+                    if (extension.Length > 0 && extension[extension.Length - 1] == 'u')
                     {
                         encoding = Encoding.UTF8;
                     }
